@@ -7,8 +7,10 @@ using UnityEngine.UI;
 public enum StateGame
 {
     MainMenu,
+    StartGame,
     RunningGame,
-    Pause
+    Pause,
+    EndGame
 }
 
 public static class GamePlayProcess

@@ -27,6 +27,12 @@ public class UIEffect : MonoBehaviour
         obj.localScale = new Vector3(1, 1, 1);
     }
 
+    // Gold gift end: the amount shown reaches the gold
+    public void EndEffectGoldGift()
+    {
+        UIManager.instance.RunEffectGold(int.Parse(UIManager.instance.goldAddEffectGoldGift.text), true);
+    }
+
     public void SetDeactivePanel(GameObject panel)
     {
         // Keeps the panel open while a random gift is running.
