@@ -79,6 +79,7 @@ public static class Program
         catch (TargetInvocationException e)
         {
             Engine.Errors.Add(e.InnerException.ToString());
+            Console.Error.WriteLine(e.InnerException);
             return "error: " + e.InnerException.Message;
         }
         Engine.Step();
@@ -142,7 +143,7 @@ public static class Program
         var lines = new System.Collections.Generic.List<string>();
         var canvas = Engine.Objects.FirstOrDefault(o => o.GetComponent<UIManager>() != null);
         if (canvas != null)
-            lines.Add("panels: " + string.Join(", ", canvas.transform.Cast<Transform>().Where(t => t.gameObject.activeSelf && t.name.EndsWith("Panel")).Select(t => t.name)));
+            lines.Add("panels: " + string.Join(", ", canvas.transform.Cast<Transform>().Where(t => t.gameObject.activeSelf && t.name.EndsWith("Panel") && char.IsUpper(t.name[0])).Select(t => t.name)));
         foreach (var text in Engine.Objects.Where(o => o.activeInHierarchy).SelectMany(o => o.GetComponentsInChildren<Text>().Where(t => t.gameObject == o)))
             if (text.text.Length > 0) lines.Add("  " + text.name + ": " + text.text);
         foreach (var figure in Engine.Objects.Where(o => o.activeInHierarchy).Select(o => o.GetComponent<StickMan>()).Where(s => s != null))

@@ -30,6 +30,21 @@ public abstract class GameTest
         Engine.Run(seconds);
     }
 
+    /// <summary>Starts the game again on the saved data, as a player reopening it does.</summary>
+    protected static void Relaunch(float seconds = 2)
+    {
+        Engine.Reset();
+        Launch(seconds);
+    }
+
+    /// <summary>A saved game: first launch, then the data the test sets, then a new start.</summary>
+    protected static void LaunchWith(System.Action save)
+    {
+        Launch(0.1f);
+        save();
+        Relaunch();
+    }
+
     protected static GameObject Find(string name) => Engine.Find(name);
     protected static T Find<T>(string name) where T : Component => Engine.Find(name).GetComponent<T>();
     protected static string Press(string call, string arg = null) => Program.Press(call, arg);

@@ -16,6 +16,7 @@ namespace UnityEngine
         private static readonly List<GameObject> objects = new List<GameObject>();
         private static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
         private static readonly List<Coroutine> coroutines = new List<Coroutine>();
+        internal static readonly List<Component> bodies = new List<Component>();
         private static readonly List<(Object obj, double at)> doomed = new List<(Object, double)>();
         private static readonly Dictionary<int, Action> scenes = new Dictionary<int, Action>();
         private static readonly List<AsyncOperation> loads = new List<AsyncOperation>();
@@ -47,7 +48,7 @@ namespace UnityEngine
         public static void Reset()
         {
             foreach (var go in objects.ToList()) if (go.transform.parent == null) DestroyNow(go);
-            objects.Clear(); behaviours.Clear(); coroutines.Clear(); doomed.Clear(); loads.Clear(); Errors.Clear();
+            objects.Clear(); behaviours.Clear(); bodies.Clear(); coroutines.Clear(); doomed.Clear(); loads.Clear(); Errors.Clear();
             DG.Tweening.DOTween.KillAll();
             frame = 0; time = 0; holdAwake = 0; LoadedScene = -1;
             Input.SetMouse(Vector3.zero, false);
@@ -85,10 +86,9 @@ namespace UnityEngine
             foreach (var co in coroutines.ToList()) Tick(co);
             coroutines.RemoveAll(c => c.done);
             DG.Tweening.DOTween.Tick(FrameTime);
-            foreach (var go in objects.ToList())
-                if (!go.destroyed && !go.isAsset && go.activeInHierarchy)
-                    foreach (var animator in go.components.OfType<Animator>().ToList())
-                        if (animator.enabled) animator.Tick(FrameTime);
+            bodies.RemoveAll(c => c.destroyed);
+            foreach (var animator in bodies.OfType<Animator>().ToList())
+                if (animator.enabled && !animator.gameObject.isAsset && animator.gameObject.activeInHierarchy) animator.Tick(FrameTime);
             Call("LateUpdate");
             foreach (var d in doomed.Where(d => d.at <= time + 1e-6).ToList())
             {
@@ -130,6 +130,7 @@ namespace UnityEngine
 
         internal static void Added(Component c)
         {
+            if (c is Rigidbody2D || c is Collider2D || c is Animator) bodies.Add(c);
             if (c is MonoBehaviour mb)
             {
                 behaviours.Add(mb);

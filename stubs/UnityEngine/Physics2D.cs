@@ -44,7 +44,7 @@ namespace UnityEngine
 
         internal static void Simulate(float dt)
         {
-            var all = Engine.Objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).ToList();
+            var all = Engine.bodies.Where(c => !c.destroyed && !c.gameObject.isAsset && c.gameObject.activeInHierarchy).ToList();
             var colliders = all.OfType<Collider2D>().Where(c => c.enabled).ToList();
             foreach (var body in all.OfType<Rigidbody2D>().ToList())
             {

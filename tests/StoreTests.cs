@@ -1,0 +1,139 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class StoreTests : GameTest
+{
+    private static void OpenBowStore(params int[] bowUnlocked)
+    {
+        if (bowUnlocked.Length == 0) Launch();
+        else LaunchWith(() => PlayerPrefsX.SetIntArray("BowUnlocked", bowUnlocked));
+        Press("UIManager.PressedBowStoreBtnMainPanel");
+    }
+
+    private static SuperScrollUI BowStore => UIManager.instance.bowStorePanel.GetComponent<SuperScrollUI>();
+
+    [Fact]
+    public void J7_BowStorePicksEquipsAndUnlocksARandomBowForGold()
+    {
+        OpenBowStore();
+        Program.Tap("Bow3");
+        Assert.Equal("Ranger", Find<Text>("SelectedBow").text);
+        Assert.Equal(0, GameController.instance.currentBow);
+
+        GameController.instance.gold = 1000;
+        Press("BowStorePanel/SuperScrollUI.PressedUnlockBowBtn");
+        Engine.Run(5);
+
+        var unlocked = UIManager.instance.bowUnlockeds;
+        Assert.Equal(2, unlocked.Count);
+        Assert.InRange(unlocked[1], 0, 5);
+        Assert.Equal(700, GameController.instance.gold);
+        Assert.True(UIManager.instance.getNewWeaponPanel.activeSelf);
+        Press("UIManager.PressedEquipGetNewWeaponPanel");
+        Assert.Equal(unlocked[1], PlayerPrefs.GetInt("CurBow"));
+        AssertNoErrors();
+    }
+
+    [Fact]
+    public void RandomUnlockIsRefusedWhenGoldIsShort()
+    {
+        OpenBowStore();
+        GameController.instance.gold = 299;
+        Press("BowStorePanel/SuperScrollUI.PressedUnlockBowBtn");
+        Engine.Run(5);
+
+        Assert.Single(UIManager.instance.bowUnlockeds);
+        Assert.Equal(299, GameController.instance.gold);
+        Assert.False(BowStore.randomSpin.activeSelf);
+    }
+
+    [Fact]
+    public void TappingAnUnlockedBowEquipsIt()
+    {
+        OpenBowStore(0, 5);
+        Program.Tap("Bow5");
+
+        Assert.Equal(5, GameController.instance.currentBow);
+        Assert.Equal(5, PlayerPrefs.GetInt("CurBow"));
+    }
+
+    [Fact]
+    public void ABowUpgradeNeedsThreePiecesAndIsSavedAcrossLaunches()
+    {
+        OpenBowStore(0, 0, 0, 0);
+        Assert.True(UIManager.instance.upgradeBtnBowStore.raycastTarget);
+        Press("UIManager.PressedUpgraBowBowStore");
+        Assert.Equal(1, UpgradeManager.instance.bowLevel[0]);
+        Assert.False(UIManager.instance.upgradeBtnBowStore.raycastTarget);
+
+        Relaunch();
+        Press("UIManager.PressedBowStoreBtnMainPanel");
+
+        Assert.Equal(1, UpgradeManager.instance.bowLevel[0]);
+        Assert.Equal("Wood +1", UIManager.instance.bowUI[0].nameBowTxt.text);
+        AssertNoErrors();
+    }
+
+    [Fact]
+    public void OnlyUnlockedBowSlotsAreUsable()
+    {
+        OpenBowStore(0, 7);
+
+        Assert.True(UIManager.instance.bowUI[7].canUse);
+        Assert.False(UIManager.instance.bowUI[7].mask.activeSelf);
+        Assert.False(UIManager.instance.bowUI[8].canUse);
+        Assert.True(UIManager.instance.bowUI[8].mask.activeSelf);
+        Assert.Equal(28, UIManager.instance.bowlockeds.Count);
+    }
+
+    [Fact]
+    public void J8_AMissionReachedUnlocksTheOutfitWhichIsEquippedAndUpgradedForGold()
+    {
+        LaunchWith(() => PlayerPrefs.SetInt("EnemyCount", 10));
+        Assert.True(UIManager.instance.getNewWeaponPanel.activeSelf);
+        Assert.Equal("Ninja", UIManager.instance.nameNewWeapon.text);
+        Press("UIManager.PressedEquipGetNewWeaponPanel");
+        Assert.Equal(0, GameController.instance.currentOutfit);
+        Assert.Equal(new[] { 1 }, PlayerPrefsX.GetIntArray("OutfitUnlocked"));
+
+        GameController.instance.gold = 1000;
+        Press("UIManager.PressedOutFitBtnMainPanel");
+        Program.Tap("Outfit1");
+        Assert.True(UIManager.instance.upgradeBtnOutfitStore.raycastTarget);
+        Press("UIManager.PressedUpgradeOutfitStore");
+
+        Assert.Equal(1, UpgradeManager.instance.outfitLevel[0]);
+        Assert.Equal(900, GameController.instance.gold);
+        Assert.Equal("200", UIManager.instance.goldEnoughUpgradeOutfitStore.text);
+        AssertNoErrors();
+    }
+
+    [Fact]
+    public void AnOutfitShortOfItsMissionStaysLockedAndShowsItsProgress()
+    {
+        LaunchWith(() => PlayerPrefs.SetInt("EnemyCount", 4));
+        Press("UIManager.PressedOutFitBtnMainPanel");
+        Program.Tap("Outfit1");
+
+        var slot = UIManager.instance.outfitUI[0];
+        Assert.False(slot.canUse);
+        Assert.Equal("4/10", slot.mission.text);
+        Assert.Equal(-1, GameController.instance.currentOutfit);
+        Assert.False(UIManager.instance.getNewWeaponPanel.activeSelf);
+    }
+
+    [Fact]
+    public void EffectsAreSilentWithTheAudioSettingOff()
+    {
+        LaunchWith(() => PlayerPrefs.SetInt("Audio", 0));
+        Press("UIEffect.EffectClickDownButton", "MainPanel");
+        Assert.Null(SoundAndAudioManager.instance.otherSource.lastShot);
+
+        Press("UIManager.PressedSettingBtnMainPanel");
+        Press("UIManager.PressedMusicBtnSettingPanel");
+        Press("UIEffect.EffectClickDownButton", "MainPanel");
+        Assert.Same(SoundAndAudioManager.instance.clickButton, SoundAndAudioManager.instance.otherSource.lastShot);
+    }
+}
