@@ -44,7 +44,9 @@ public class Arrow : MonoBehaviour
             return;
         }
         BodyPart part = other.GetComponent<BodyPart>();
-        if (part == null || part.stickMan == null || part.stickMan == shooter || part.stickMan.isDie || IsAI(part.stickMan) == IsAI(shooter))
+        // The other side: the AI against the player, or the other player of a two-player match.
+        if (part == null || part.stickMan == null || part.stickMan == shooter || part.stickMan.isDie
+            || (IsAI(part.stickMan) == IsAI(shooter) && !GameController.instance.isPlayMode2Player))
         {
             return;
         }

@@ -63,9 +63,17 @@ public class BowScript : MonoBehaviour
             if (forceDraw >= minForce)
             {
                 FireArrow(new Vector3(1, Mathf.Tan(angleDraw), 0) * forceDraw, false);
+                isInitial = false;
+                StartCoroutine(Reload());
             }
             forceDraw = 0;
         }
+    }
+
+    private IEnumerator Reload()
+    {
+        yield return new WaitForSeconds(0.5f);
+        BeginBowDraw(true);
     }
 
     private bool OnSide(Vector3 mouse)
@@ -74,12 +82,17 @@ public class BowScript : MonoBehaviour
     }
 
     /// <summary>
-    /// Solves a shot onto the player's body: vx = force and vy = force * tan(angle) in the
-    /// shooter's facing, under the arrow's gravity. false spoils the force so the arrow misses.
+    /// Solves a shot onto the player's chest (the bow arm's height): vx = force and
+    /// vy = force * tan(angle) in the shooter's facing, under the arrow's gravity. false aims two
+    /// to three units above or below the chest, so the arrow misses.
     /// </summary>
     public void CaculateAngleAndForceToTarget(bool isExactly = true)
     {
-        Vector3 target = Manager.instance.player1.transform.position;
+        Vector3 target = Manager.instance.player1.armToBowParent.transform.position;
+        if (!isExactly)
+        {
+            target.y += (Random.Range(0, 2) == 0 ? 1 : -1) * Random.Range(2f, 3f);
+        }
         Vector3 from = BowShaft.transform.position;
         float dx = Mathf.Max(0.5f, Mathf.Abs(target.x - from.x));
         float dy = target.y - from.y;
@@ -87,10 +100,6 @@ public class BowScript : MonoBehaviour
         float minAngle = Mathf.Atan(dy / dx) + 10 * Mathf.Deg2Rad;
         angleAutoFire = Mathf.Clamp(Random.Range(minAngle, minAngle + 25 * Mathf.Deg2Rad), minAngle, 75 * Mathf.Deg2Rad);
         forceAutoFire = Mathf.Sqrt(g * dx * dx / (2 * (dx * Mathf.Tan(angleAutoFire) - dy)));
-        if (!isExactly)
-        {
-            forceAutoFire *= Random.Range(0, 2) == 0 ? Random.Range(0.7f, 0.85f) : Random.Range(1.15f, 1.3f);
-        }
     }
 
     /// <summary>

@@ -67,11 +67,22 @@ namespace UnityEngine
             foreach (var other in colliders)
             {
                 if (other == mine || other.destroyed || mine.destroyed || !other.gameObject.activeInHierarchy || !mine.gameObject.activeInHierarchy) continue;
-                if (other.transform.root == mine.transform.root || !Overlap(mine, other) || !touching.Add((mine, other))) continue;
+                if (Body(other) == Body(mine) || !Overlap(mine, other) || !touching.Add((mine, other))) continue;
                 touching.Add((other, mine));
                 foreach (var mb in mine.gameObject.components.OfType<MonoBehaviour>().ToList()) Engine.Send(mb, "OnTriggerEnter2D", other);
                 foreach (var mb in other.gameObject.components.OfType<MonoBehaviour>().ToList()) Engine.Send(mb, "OnTriggerEnter2D", mine);
             }
+        }
+
+        /// <summary>The rigidbody a collider moves with: its own or its nearest parent's.</summary>
+        private static Rigidbody2D Body(Collider2D c)
+        {
+            for (var t = c.transform; t != null; t = t.parent)
+            {
+                var body = t.gameObject.GetComponent<Rigidbody2D>();
+                if (body != null) return body;
+            }
+            return null;
         }
 
         private static Vector2 Half(BoxCollider2D b)

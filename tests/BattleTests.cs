@@ -1,0 +1,227 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class BattleTests : GameTest
+{
+    private static StickMan Player => Manager.instance.player1;
+
+    private static T Live<T>() where T : StickMan
+        => Engine.Objects.Select(o => o.GetComponent<T>()).FirstOrDefault(s => s != null && !s.isDie);
+
+    private static void StartCampaign(bool tutorialPlayed)
+    {
+        if (tutorialPlayed) LaunchWith(() => PlayerPrefs.SetInt("IsPlayTutorial", 1));
+        else Launch();
+        Press("UIManager.PressedModeCampainBtnMainPanel");
+    }
+
+    /// <summary>A campaign whose tutorial never ends, so the enemies hold their fire.</summary>
+    private static void StartQuietCampaign()
+    {
+        StartCampaign(false);
+        UIManager.instance.animTutorial.enabled = false;
+    }
+
+    /// <summary>Drags from the middle of the given half the way a player aims at the target's chest.</summary>
+    private static void ShootAt(StickMan shooter, StickMan target, float startX = 640)
+    {
+        Vector3 from = shooter.bow.BowShaft.transform.position, to = target.armToBowParent.transform.position;
+        float dx = Mathf.Abs(to.x - from.x), dy = to.y - from.y, angle = 35 * Mathf.Deg2Rad;
+        float pull = shooter.bow.dragToForce * Mathf.Sqrt(9.81f * dx * dx / (2 * (dx * Mathf.Tan(angle) - dy)));
+        var start = new Vector3(startX, 360);
+        Program.Drag(start, start - new Vector3(pull * Mathf.Cos(angle), pull * Mathf.Sin(angle)));
+        Engine.Run(1.5f);
+    }
+
+    [Fact]
+    public void J3_CampaignKillsPayThenTheBossComesAndItsDeathWinsTheLevel()
+    {
+        StartCampaign(true);
+        Player.hp = Player.curHp = 1000;
+        Player.bow.damage = 100;
+        var enemy = Live<EnemyController>();
+        ShootAt(Player, enemy);
+
+        Assert.True(enemy.isDie);
+        Assert.InRange(GameController.instance.gold, 1, 2);
+        Assert.InRange(GameController.instance.exp, 1, 2);
+        Assert.True(GameController.instance.score >= 1);
+        Engine.Run(1);
+        Assert.NotNull(Live<EnemyController>());
+        Assert.Equal(1, PlayerPrefs.GetInt("EnemyCount"));
+
+        for (int i = 0; i < 5 && Live<BossController>() == null; i++)
+        {
+            ShootAt(Player, Live<EnemyController>());
+            Engine.Run(1.5f);
+        }
+        var boss = Live<BossController>();
+        Assert.NotNull(boss);
+        Assert.True(UIManager.instance.animBoss.activeSelf);
+        Assert.Equal(10, boss.hp);
+        ShootAt(Player, boss);
+        Engine.Run(3.5f);
+
+        Assert.Equal(2, GameController.instance.level);
+        Assert.Equal(2, PlayerPrefs.GetInt("Level"));
+        Assert.True(UIManager.instance.endWinModeCampainPanel.activeSelf);
+        Assert.Equal(1, PlayerPrefs.GetInt("CountPassLevel"));
+        AssertNoErrors();
+    }
+
+    [Fact]
+    public void J3_ThePlayerKilledEndsOnTheLosePanelAtTheSameLevel()
+    {
+        StartCampaign(true);
+        Player.hp = Player.curHp = 1;
+        Engine.Run(20);
+
+        Assert.True(Player.isDie);
+        Assert.True(Manager.instance.isEndGame);
+        Assert.True(UIManager.instance.endLoseModeCampainPanel.activeSelf);
+        Assert.Equal(1, PlayerPrefs.GetInt("Level"));
+        Press("UIManager.PressedRestartLoseGameModeCampain");
+        Assert.False(Player.isDie);
+        Assert.True(UIManager.instance.modeCampainPanel.activeSelf);
+        AssertNoErrors();
+    }
+
+    [Fact]
+    public void J4_HealUsesAnItemThenBuysOneForGoldAndNotBelowIt()
+    {
+        StartQuietCampaign();
+        Player.curHp = 2;
+        Press("UIManager.PressedHealBtnModeCampain");
+        Assert.Equal(Player.hp, Player.curHp);
+        Assert.Equal(0, GameController.instance.heal);
+        Assert.Equal(1, PlayerPrefs.GetInt("UseNHeal"));
+
+        GameController.instance.gold = 150;
+        Player.curHp = 2;
+        Press("UIManager.PressedHealBtnModeCampain");
+        Assert.Equal(Player.hp, Player.curHp);
+        Assert.Equal(50, GameController.instance.gold);
+        Assert.Equal("", UIManager.instance.healTxtModeCampainPanel.text);
+        Assert.False(UIManager.instance.healImgModeCampainPanel.raycastTarget);
+
+        Player.curHp = 2;
+        Press("UIManager.PressedHealBtnModeCampain");
+        Assert.Equal(2, Player.curHp);
+        Assert.Equal(50, GameController.instance.gold);
+        AssertNoErrors();
+    }
+
+    [Fact]
+    public void AnEnemysAimedShotHitsThePlayerAndAShieldBlocksIt()
+    {
+        StartQuietCampaign();
+        var enemy = Live<EnemyController>();
+        void Shoot()
+        {
+            enemy.bow.CaculateAngleAndForceToTarget(true);
+            enemy.bow.FireArrow(new Vector3(1, Mathf.Tan(enemy.bow.angleAutoFire), 0) * enemy.bow.forceAutoFire, true);
+            Engine.Run(2);
+        }
+        Shoot();
+        Assert.Equal(Player.hp - enemy.damage, Player.curHp, 3);
+
+        Press("UIManager.PressedShieldBtnModeCampain");
+        Assert.True(Player.effectShield.activeSelf);
+        Assert.Equal(1, PlayerPrefs.GetInt("UseNShield"));
+        Shoot();
+        Assert.Equal(Player.hp - enemy.damage, Player.curHp, 3);
+        Engine.Run(4);
+        Assert.False(Player.effectShield.activeSelf);
+    }
+
+    [Fact]
+    public void AMissedShotFlies()
+    {
+        StartQuietCampaign();
+        var enemy = Live<EnemyController>();
+        enemy.bow.CaculateAngleAndForceToTarget(false);
+        enemy.bow.FireArrow(new Vector3(1, Mathf.Tan(enemy.bow.angleAutoFire), 0) * enemy.bow.forceAutoFire, true);
+        Engine.Run(3);
+
+        Assert.Equal(Player.hp, Player.curHp);
+    }
+
+    [Fact]
+    public void ALongerDragShootsFarther()
+    {
+        StartQuietCampaign();
+        float Reach(float pull)
+        {
+            Program.Drag(new Vector3(640, 360), new Vector3(640 - pull, 360 - pull));
+            var arrow = Engine.Objects.Last(o => o.GetComponent<Arrow>() != null).transform;
+            float x = arrow.position.x;
+            for (int i = 0; i < 300 && arrow.position.y > -3; i++)
+            {
+                x = arrow.position.x;
+                Engine.Step();
+            }
+            Engine.Run(3);
+            return x;
+        }
+        float near = Reach(100), far = Reach(160);
+
+        Assert.True(far > near + 1, $"{near} then {far}");
+        Assert.Equal(2, PlayerPrefs.GetInt("ArrowShootedCount"));
+    }
+
+    [Fact]
+    public void AHeadKillPaysDoubleAndCountsAHeadshot()
+    {
+        StartQuietCampaign();
+        var enemy = Live<EnemyController>();
+        enemy.GetHit(enemy.hp, "Head", null, null, 0);
+        Engine.Run(1);
+
+        Assert.Equal(2, GameController.instance.gold);
+        Assert.Equal(2, GameController.instance.exp);
+        Assert.Equal(1, PlayerPrefs.GetInt("HeadshotCount"));
+    }
+
+    [Fact]
+    public void J5_BeforeTheTutorialEndsTheEnemyHoldsItsFire()
+    {
+        StartCampaign(false);
+        Engine.Run(2.5f);
+        Assert.Equal(0, GameController.instance.isPlayTutorial);
+        Assert.DoesNotContain(Engine.Objects, o => o.GetComponent<Arrow>() != null);
+
+        Engine.Run(20);
+
+        Assert.Equal(1, PlayerPrefs.GetInt("IsPlayTutorial"));
+        Assert.True(Player.curHp < Player.hp);
+        AssertNoErrors();
+    }
+
+    [Fact]
+    public void J6_TwoPlayersScoreHitsAndTheClockEndsTheMatch()
+    {
+        Launch();
+        Press("UIManager.PressedMode2PlayerBtnMainPanel");
+        var left = Manager.instance.player1;
+        var right = Manager.instance.player2;
+        ShootAt(left, right, 320);
+
+        Assert.InRange(GameController.instance.score1, 1, 2);
+        Assert.Equal("" + GameController.instance.score1, UIManager.instance.scorePlayer1TxtMode2Player.text);
+        Assert.Equal(right.hp, right.curHp);
+        ShootAt(right, left, 320);
+        Assert.Equal(0, GameController.instance.score2);
+
+        Engine.Run(90);
+
+        Assert.True(UIManager.instance.endgamePvPPanel.activeSelf);
+        Assert.Equal("Player 1 Win", UIManager.instance.noticeEndgameModePvP.text);
+        Assert.Equal(1, PlayerPrefs.GetInt("PlayMode2PlayerNTime"));
+        Press("UIManager.PressedReplayBtnEndGamePvP");
+        Assert.Equal(0, GameController.instance.score1);
+        Assert.False(UIManager.instance.endgamePvPPanel.activeSelf);
+        AssertNoErrors();
+    }
+}
