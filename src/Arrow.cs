@@ -2,8 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// An arrow in flight: it turns with its velocity, hits the body parts of the other side and goes
-/// when it leaves the field. A player's arrow through a shown boss dodge zone makes the boss
-/// teleport.
+/// when it leaves the field; the barrier stops it. A player's arrow through a shown boss dodge
+/// zone makes the boss teleport.
 /// </summary>
 public class Arrow : MonoBehaviour
 {
@@ -37,6 +37,11 @@ public class Arrow : MonoBehaviour
         {
             return;
         }
+        if (other.GetComponent<BarrierController>() != null)
+        {
+            Stick(other.transform);
+            return;
+        }
         BossController boss = other.transform.parent != null ? other.transform.parent.GetComponent<BossController>() : null;
         if (boss != null && other.gameObject == boss.checkTeleport && !IsAI(shooter))
         {
@@ -50,14 +55,21 @@ public class Arrow : MonoBehaviour
         {
             return;
         }
+        Vector2 velocity = GetComponent<Rigidbody2D>().velocity;
+        Stick(other.transform);
+        part.stickMan.GetHit(damage, other.name, effectBody, effectHead, Mathf.Atan2(velocity.y, velocity.x));
+    }
+
+    /// <summary>
+    /// The arrow stops in what it hit and goes a second later.
+    /// </summary>
+    private void Stick(Transform target)
+    {
         isHit = true;
         Rigidbody2D body = GetComponent<Rigidbody2D>();
-        float angle = Mathf.Atan2(body.velocity.y, body.velocity.x);
         body.velocity = Vector2.zero;
         body.isKinematic = true;
-        transform.SetParent(other.transform, true);
-        Manager.instance.lastShooter = shooter;
-        part.stickMan.GetHit(damage, other.name, effectBody, effectHead, angle);
+        transform.SetParent(target, true);
         Destroy(gameObject, 1);
     }
 }

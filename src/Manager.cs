@@ -25,7 +25,6 @@ public class Manager : MonoBehaviour
     [HideInInspector] public bool isRevive;
     [HideInInspector] public bool isSpawnBoss;
     [HideInInspector] public int autoExactly;
-    [HideInInspector] public StickMan lastShooter;
     public GameObject bgTutorialItem, tutorialItem, tutorialItem1, tutorialItem2;
     public GameObject effectTeleport;
     public AudioSource audioGold;

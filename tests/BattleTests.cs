@@ -200,6 +200,61 @@ public class BattleTests : GameTest
     }
 
     [Fact]
+    public void J5_AfterTheFirstKillTheHealItemTutorialWaitsForAHitThenPointsAtHeal()
+    {
+        StartCampaign(true);
+        var enemy = Live<EnemyController>();
+        enemy.GetHit(enemy.hp, "Body", null, null, 0);
+        Engine.Run(2.5f);
+        Assert.True(Manager.instance.tutorialItem1.activeInHierarchy);
+        Assert.NotEqual(0, Manager.instance.autoExactly);
+
+        Player.curHp = 1;
+        Engine.Run(3.5f);
+
+        Assert.False(Manager.instance.tutorialItem1.activeSelf);
+        Assert.True(Manager.instance.tutorialItem2.activeInHierarchy);
+        Assert.Equal(2, Manager.instance.autoExactly);
+        AssertNoErrors();
+    }
+
+    [Fact]
+    public void APlayersArrowThroughTheShownDodgeZoneTeleportsTheBoss()
+    {
+        StartQuietCampaign();
+        Manager.instance.SpawnStickManBoss(0, Vector2.zero, false);
+        Engine.Run(0.2f);
+        var boss = Live<BossController>();
+        boss.checkTeleport.SetActive(true);
+        Vector3 before = boss.transform.position;
+        ShootAt(Player, boss);
+
+        Assert.NotEqual(0, boss.idPostion);
+        Assert.NotEqual(before, boss.transform.position);
+        Assert.True(boss.gameObject.activeSelf);
+        Assert.Equal(boss.hp, boss.curHp);
+        Assert.True(Manager.instance.effectTeleport.activeSelf);
+    }
+
+    [Fact]
+    public void TheBarrierStopsArrows()
+    {
+        StartQuietCampaign();
+        Manager.instance.barrier.gameObject.SetActive(true);
+        Manager.instance.barrier.transform.position = new Vector3(0, 0.5f, 0);
+        Manager.instance.barrier.transform.localScale = new Vector3(1, 4, 1);
+        Manager.instance.barrier.enabled = false;
+        var enemy = Live<EnemyController>();
+        enemy.bow.CaculateAngleAndForceToTarget(true);
+        enemy.bow.FireArrow(new Vector3(1, Mathf.Tan(enemy.bow.angleAutoFire), 0) * enemy.bow.forceAutoFire, true);
+        var arrow = Engine.Objects.Last(o => o.GetComponent<Arrow>() != null);
+        Engine.Run(0.8f);
+
+        Assert.Equal(Player.hp, Player.curHp);
+        Assert.Same(Manager.instance.barrier.transform, arrow.transform.parent);
+    }
+
+    [Fact]
     public void J6_TwoPlayersScoreHitsAndTheClockEndsTheMatch()
     {
         Launch();

@@ -39,6 +39,8 @@ namespace UnityEngine
         /// <summary>The scene's clip events: what the clip calls, and when, counted from the moment
         /// the object is enabled or a state is played.</summary>
         public readonly System.Collections.Generic.List<(float time, System.Action call)> events = new System.Collections.Generic.List<(float, System.Action)>();
+        /// <summary>A looping clip starts again after this many seconds; 0 plays once.</summary>
+        public float loopLength;
         private float clipTime;
         private int nextEvent;
 
@@ -57,6 +59,7 @@ namespace UnityEngine
         {
             clipTime += dt;
             while (nextEvent < events.Count && events[nextEvent].time <= clipTime + 1e-4f) events[nextEvent++].call();
+            if (loopLength > 0 && clipTime >= loopLength - 1e-4f) Rewind();
         }
     }
 
