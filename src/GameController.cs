@@ -7,9 +7,9 @@ using UnityEngine.UI;
 public enum StateGame
 {
     MainMenu,
-    StartGame,
     RunningGame,
     Pause,
+    StartGame,
     EndGame
 }
 

@@ -8,7 +8,7 @@ using UnityEngine.UI;
 
 namespace DG.Tweening
 {
-    public enum Ease { Unset, Linear, InQuad, OutQuad, InOutQuad, OutBack }
+    public enum Ease { OutQuad, Linear, OutBack }
     public enum LoopType { Restart, Yoyo }
     public delegate void TweenCallback();
 
@@ -49,14 +49,11 @@ namespace DG.Tweening
             switch (ease)
             {
                 case Ease.Linear: return t;
-                case Ease.InQuad: return t * t;
-                case Ease.InOutQuad: return t < 0.5f ? 2 * t * t : 1 - 2 * (1 - t) * (1 - t);
                 case Ease.OutBack: { float c = 1.70158f, u = t - 1; return 1 + (c + 1) * u * u * u + c * u * u; }
                 default: return 1 - (1 - t) * (1 - t);
             }
         }
 
-        public void Kill() => killed = true;
     }
 
     public class Tweener : Tween { }

@@ -6,7 +6,6 @@ namespace Spine
 {
     public class TrackEntry
     {
-        public int TrackIndex;
         public string Animation;
         public bool Loop;
     }
@@ -17,7 +16,7 @@ namespace Spine
         public readonly Dictionary<int, TrackEntry> Tracks = new Dictionary<int, TrackEntry>();
 
         public TrackEntry SetAnimation(int trackIndex, string animationName, bool loop)
-            => Tracks[trackIndex] = new TrackEntry { TrackIndex = trackIndex, Animation = animationName, Loop = loop };
+            => Tracks[trackIndex] = new TrackEntry { Animation = animationName, Loop = loop };
     }
 
     public class Skeleton

@@ -1,7 +1,8 @@
 // Stand-in for Unity's player loop. Not Unity: a plain engine that builds the scenes the host
 // registers, fills a scene's unset references the way a saved scene holds them, and runs frames at
 // a fixed rate: Awake/OnEnable, Start before the first Update, FixedUpdate and 2D physics, Update,
-// coroutines, tweens, LateUpdate, then the objects destroyed in the frame and the scene loads.
+// coroutines, tweens, animator clip events, LateUpdate, then the objects destroyed in the frame
+// and the scene loads.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -456,9 +457,6 @@ namespace UnityEngine
         public static float deltaTime => Engine.FrameTime;
         public static float smoothDeltaTime => Engine.FrameTime;
         public static float fixedDeltaTime => Engine.FrameTime;
-        public static float unscaledDeltaTime => Engine.FrameTime;
         public static float time => (float)Engine.time;
-        public static int frameCount => Engine.frame;
-        public static float timeScale = 1;
     }
 }

@@ -22,13 +22,6 @@ namespace UnityEngine
     public class LineRenderer : Renderer
     {
         public int positionCount;
-        private Vector3[] positions = new Vector3[0];
-        public void SetPosition(int index, Vector3 position)
-        {
-            if (index >= positions.Length) System.Array.Resize(ref positions, index + 1);
-            positions[index] = position;
-        }
-        public Vector3 GetPosition(int index) => positions[index];
     }
 
     public class Animator : Behaviour
@@ -47,7 +40,6 @@ namespace UnityEngine
         public void Play(string stateName) { playing = stateName; Rewind(); }
         public void Play(int stateNameHash, int layer, float normalizedTime) { playing = stateNameHash.ToString(); Rewind(); }
         public void SetBool(string name, bool value) => bools[name] = value;
-        public bool GetBool(string name) => bools.TryGetValue(name, out bool v) && v;
 
         internal void Rewind()
         {
@@ -67,7 +59,6 @@ namespace UnityEngine
     {
         public bool isPlaying { get; private set; }
         public void Play() => isPlaying = true;
-        public void Stop() => isPlaying = false;
     }
 
     public class AudioClip : Object { }
@@ -75,14 +66,12 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public bool loop, mute, playOnAwake;
-        public float volume = 1, time;
+        public bool loop;
+        public float volume = 1;
         public bool isPlaying { get; private set; }
         /// <summary>The clip last played as a one-shot effect.</summary>
         public AudioClip lastShot;
         public void Play() => isPlaying = true;
-        public void Stop() => isPlaying = false;
-        public void Pause() => isPlaying = false;
         public void PlayOneShot(AudioClip shot) => lastShot = shot;
     }
 }

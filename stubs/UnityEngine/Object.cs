@@ -51,7 +51,6 @@ namespace UnityEngine
 
     public class ScriptableObject : Object
     {
-        public static T CreateInstance<T>() where T : ScriptableObject, new() => new T();
     }
 
     public sealed class GameObject : Object
@@ -92,7 +91,6 @@ namespace UnityEngine
 
         public T GetComponent<T>() => (T)(object)components.FirstOrDefault(c => c is T && !c.destroyed);
         public Component GetComponent(Type type) => components.FirstOrDefault(c => type.IsInstanceOfType(c) && !c.destroyed);
-        public T GetComponentInChildren<T>() => transform.Subtree().Where(t => t.gameObject.activeInHierarchy).Select(t => t.gameObject.GetComponent<T>()).FirstOrDefault(c => c != null);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)
             => transform.Subtree().Where(t => includeInactive || t.gameObject.activeInHierarchy)
                 .SelectMany(t => t.gameObject.components.OfType<T>()).ToArray();
@@ -121,7 +119,6 @@ namespace UnityEngine
         public bool CompareTag(string other) => gameObject.CompareTag(other);
         public T GetComponent<T>() => gameObject.GetComponent<T>();
         public Component GetComponent(Type type) => gameObject.GetComponent(type);
-        public T GetComponentInChildren<T>() => gameObject.GetComponentInChildren<T>();
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => gameObject.GetComponentsInChildren<T>(includeInactive);
     }
 
@@ -153,8 +150,5 @@ namespace UnityEngine
             if (routine != null) routine.done = true;
         }
 
-        public void StopCoroutine(IEnumerator routine) => Engine.StopCoroutines(this, routine);
-        public void StopAllCoroutines() => Engine.StopCoroutines(this, null);
-        public static void print(object message) => Debug.Log(message);
     }
 }

@@ -9,15 +9,15 @@ using System.Linq;
 namespace UnityEngine
 {
     [Flags]
-    public enum RigidbodyConstraints2D { None = 0, FreezePositionX = 1, FreezePositionY = 2, FreezeRotation = 4, FreezePosition = 3, FreezeAll = 7 }
+    public enum RigidbodyConstraints2D { None = 0, FreezePosition = 3, FreezeAll = 7 }
 
     public class Rigidbody2D : Component
     {
         public Vector2 velocity;
-        public float gravityScale = 1, mass = 1;
+        public float gravityScale = 1;
         public bool isKinematic;
         public RigidbodyConstraints2D constraints;
-        public void AddForce(Vector2 force) => velocity += force / mass * Time.fixedDeltaTime;
+        public void AddForce(Vector2 force) => velocity += force * Time.fixedDeltaTime;
     }
 
     public class Collider2D : Behaviour
@@ -29,7 +29,7 @@ namespace UnityEngine
 
     public class BoxCollider2D : Collider2D
     {
-        public Vector2 size = Vector2.one;
+        public Vector2 size = new Vector2(1, 1);
     }
 
     public class CircleCollider2D : Collider2D

@@ -35,7 +35,6 @@ namespace UnityEngine
         }
 
         public static void Save() => File.WriteAllText(FilePath, JsonSerializer.Serialize(Values));
-        public static bool HasKey(string key) => Values.ContainsKey(key);
         public static void SetInt(string key, int value) => Set(key, value);
         public static void SetFloat(string key, float value) => Set(key, value);
         public static void SetString(string key, string value) => Set(key, value);
@@ -45,7 +44,6 @@ namespace UnityEngine
             => Values.TryGetValue(key, out var v) && v.ValueKind == JsonValueKind.Number ? v.GetSingle() : defaultValue;
         public static string GetString(string key, string defaultValue = "")
             => Values.TryGetValue(key, out var v) && v.ValueKind == JsonValueKind.String ? v.GetString() : defaultValue;
-        public static void DeleteKey(string key) { Values.Remove(key); Save(); }
 
         /// <summary>Empties the saved data; also forgets the cached file when its path changed.</summary>
         public static void DeleteAll()
@@ -59,19 +57,14 @@ namespace UnityEngine
     {
         public static readonly bool Verbose = Environment.GetEnvironmentVariable("UNITY_LOG") == "1";
         public static void Log(object message) { if (Verbose) Console.Error.WriteLine(message); }
-        public static void LogWarning(object message) => Log(message);
-        public static void LogError(object message) => Engine.LogException(new Exception(message?.ToString()));
     }
 
     public enum SystemLanguage { English, Russian, German, French, Spanish, Vietnamese, Unknown }
-
-    public enum RuntimePlatform { LinuxPlayer, Android, IPhonePlayer }
 
     public static class Application
     {
         public static int targetFrameRate = 60;
         public static SystemLanguage systemLanguage = SystemLanguage.English;
-        public static RuntimePlatform platform = RuntimePlatform.LinuxPlayer;
         /// <summary>The links the game opened, newest last (nothing is opened here).</summary>
         public static readonly List<string> OpenedUrls = new List<string>();
         public static void OpenURL(string url) => OpenedUrls.Add(url);

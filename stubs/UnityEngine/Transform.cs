@@ -65,9 +65,6 @@ namespace UnityEngine
         }
 
         public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
-        public Vector3 localEulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
-        public Vector3 right => rotation * Vector3.right;
-        public Vector3 up => rotation * Vector3.up;
 
         public Vector3 TransformPoint(Vector3 p) => position + rotation * Vector3.Scale(lossyScale, p);
 
@@ -79,7 +76,6 @@ namespace UnityEngine
         }
 
         public void Rotate(Vector3 eulers) => localRotation = localRotation * Quaternion.Euler(eulers);
-        public void Translate(Vector3 v) => position += v;
     }
 
     public class RectTransform : Transform

@@ -29,7 +29,6 @@ namespace UnityEngine.UI
     public class ScrollRect : Behaviour
     {
         public RectTransform content;
-        public float horizontalNormalizedPosition, verticalNormalizedPosition;
     }
 }
 
