@@ -29,6 +29,7 @@ public class StoreTests : GameTest
         var unlocked = UIManager.instance.bowUnlockeds;
         Assert.Equal(2, unlocked.Count);
         Assert.InRange(unlocked[1], 0, 5);
+        Assert.True(UIManager.instance.bowUI[unlocked[1]].canUse);
         Assert.Equal(700, GameController.instance.gold);
         Assert.True(UIManager.instance.getNewWeaponPanel.activeSelf);
         Press("UIManager.PressedEquipGetNewWeaponPanel");
@@ -50,13 +51,17 @@ public class StoreTests : GameTest
     }
 
     [Fact]
-    public void TappingAnUnlockedBowEquipsIt()
+    public void TappingAnUnlockedBowEquipsItAndItsInfoBubbleOpensItsCard()
     {
         OpenBowStore(0, 5);
         Program.Tap("Bow5");
-
         Assert.Equal(5, GameController.instance.currentBow);
         Assert.Equal(5, PlayerPrefs.GetInt("CurBow"));
+        Assert.True(UIManager.instance.infoObjBowStorePanel.activeSelf);
+
+        Program.Tap("BowInfoButton");
+
+        Assert.True(UIManager.instance.infoCharBowStorePanel.activeSelf);
     }
 
     [Fact]
