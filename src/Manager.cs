@@ -107,7 +107,7 @@ public class Manager : MonoBehaviour
 
     /// <summary>
     /// A figure facing the other side, with the bow and outfit of those ids (outfit below 0: none);
-    /// hp is 6, plus the outfit's bonus and upgrades, as the store panels show it.
+    /// hp is the prefab's 6, plus the outfit's bonus and upgrades, as the store panels show it.
     /// </summary>
     private StickMan SpawnFigure(GameObject prefab, Vector3 position, float facing, int idBow, int idOutfit)
     {
@@ -115,17 +115,12 @@ public class Manager : MonoBehaviour
         figure.transform.position = position;
         figure.transform.localScale = new Vector3(facing * Mathf.Abs(figure.transform.localScale.x), figure.transform.localScale.y, 1);
         StickMan stickMan = figure.GetComponent<StickMan>();
-        stickMan.hp = 6;
-
-        GameObject bowObj = Instantiate(bows[idBow], stickMan.armToBowParent.transform);
-        bowObj.SetActive(true);
-        stickMan.bow = bowObj.GetComponent<BowScript>();
+        stickMan.bow = Instantiate(bows[idBow], stickMan.armToBowParent.transform).GetComponent<BowScript>();
         stickMan.bow.stickMan = stickMan;
 
         if (idOutfit >= 0)
         {
             OufitController outfit = Instantiate(outfitOfPlayers[idOutfit].outfit, figure.transform).GetComponent<OufitController>();
-            outfit.gameObject.SetActive(true);
             outfit.stickMan = figure.transform;
             outfit.SetOutfit();
             outfit.AddHelmet();

@@ -49,7 +49,6 @@ public class StickMan : MonoBehaviour
     {
         effectShield.SetActive(false);
         Manager.instance.isEndGame = true;
-        GameController.instance.stateGame = StateGame.EndGame;
         yield return new WaitForSeconds(1);
         UIManager.instance.OnLoseGameModeCampain();
     }
