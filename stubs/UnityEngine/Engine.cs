@@ -333,7 +333,7 @@ namespace UnityEngine
                 }
             }
             finally { holdAwake--; }
-            AwakenPending();
+            if (holdAwake == 0) AwakenPending();
             return (T)map[original];
         }
 
