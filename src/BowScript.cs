@@ -56,10 +56,12 @@ public class BowScript : MonoBehaviour
             angleDraw = Mathf.Clamp(Mathf.Atan2(pull.y, Mathf.Abs(pull.x)), -80 * Mathf.Deg2Rad, 80 * Mathf.Deg2Rad);
             forceDraw = Mathf.Clamp(pull.magnitude / dragToForce, 0, maxForce);
             EnemyContinueBowDraw(new Vector3(1, Mathf.Tan(angleDraw), 0), false, forceDraw);
+            DrawHintFire(new Vector3(Facing, Mathf.Tan(angleDraw), 0) * forceDraw);
         }
         else if (stickMan.isClick && Input.GetMouseButtonUp(0))
         {
             SetBeginFire(false, false);
+            HintFire.positionCount = 0;
             if (forceDraw >= minForce)
             {
                 FireArrow(new Vector3(1, Mathf.Tan(angleDraw), 0) * forceDraw, false);
@@ -167,6 +169,30 @@ public class BowScript : MonoBehaviour
         flying.shooter = stickMan;
         flying.damage = damage;
         shot.GetComponent<Rigidbody2D>().velocity = velocity;
+    }
+
+    /// <summary>
+    /// The drawing player's aim hint: line 1 for player 1, line 2 for player 2.
+    /// </summary>
+    private LineRenderer HintFire
+    {
+        get { return stickMan == Manager.instance.player2 ? UIManager.instance.lineHintFire2 : UIManager.instance.lineHintFire1; }
+    }
+
+    /// <summary>
+    /// Draws the arc an arrow fired now with the velocity would fly for a second, from the bow
+    /// under the arrow's gravity.
+    /// </summary>
+    private void DrawHintFire(Vector3 velocity)
+    {
+        LineRenderer line = HintFire;
+        float g = Physics2D.gravity.y * arrow.GetComponent<Rigidbody2D>().gravityScale;
+        line.positionCount = 20;
+        for (int i = 0; i < line.positionCount; i++)
+        {
+            float t = 0.05f * i;
+            line.SetPosition(i, BowShaft.transform.position + velocity * t + new Vector3(0, 0.5f * g * t * t, 0));
+        }
     }
 
     public void ClearHintFire()

@@ -39,6 +39,12 @@ public class Manager : MonoBehaviour
     void Start()
     {
         DailyBonusManager.instance.OnStart();
+        // The scene's score labels stand for control on the left; a saved right-hand control
+        // swaps them as the setting's button does.
+        if (GameController.instance.control == 1)
+        {
+            UIManager.instance.ConvertScoreTxtMode2PlayerFollowControl();
+        }
     }
 
     void Update()
@@ -178,30 +184,36 @@ public class Manager : MonoBehaviour
     }
 
     /// <summary>
-    /// The boss is dead: the level goes up and is saved, then the win panel opens.
+    /// The boss is dead: the level goes up and is saved, then the win panel opens, with the list's
+    /// completion wheel when that boss was the list's last.
     /// </summary>
     public void OnEndWinGameCampain()
     {
         isEndGame = true;
         GameController.instance.level++;
         PlayerPrefs.SetInt("Level", GameController.instance.level);
-        if (GameController.instance.level > GameController.instance.maxLevel)
-        {
-            GameController.instance.maxLevel = GameController.instance.level;
-            PlayerPrefs.SetInt("MaxLevel", GameController.instance.maxLevel);
-        }
         PlayerPrefs.SetInt("CountPassLevel", PlayerPrefs.GetInt("CountPassLevel") + 1);
         if (player1 != null && player1.curHp >= player1.hp)
         {
             PlayerPrefs.SetInt("WinAbsoluteNTime", PlayerPrefs.GetInt("WinAbsoluteNTime") + 1);
         }
         ClearField();
-        UIManager.instance.OnWinGameModeCampain(true);
+        if (GameController.instance.level > GameController.instance.endLv)
+        {
+            // The list's last boss is beaten: its wheel opens over the win panel, which names the
+            // new list's first boss.
+            UIManager.instance.OnCompleteBlackListPanel(true);
+            UIManager.instance.OnWinGameModeCampain(false);
+        }
+        else
+        {
+            UIManager.instance.OnWinGameModeCampain(true);
+        }
     }
 
     /// <summary>
-    /// Two human figures face each other with the equipped bow; each aims from its half of the
-    /// screen, and the clock runs to timeMode2Player.
+    /// Two human figures face each other with the equipped bow, player 1 on the control setting's
+    /// side; each aims from its half of the screen, and the clock runs to timeMode2Player.
     /// </summary>
     public void OnStartGameMode2Player()
     {
@@ -212,11 +224,11 @@ public class Manager : MonoBehaviour
         GameController.instance.headShot1 = 0;
         GameController.instance.headShot2 = 0;
         GameController.instance.timePlayCurMode2Player = 0;
-        float x = Mathf.Abs(playerPrefab.transform.position.x);
-        player1 = SpawnFigure(playerPrefab, new Vector3(-x, playerPrefab.transform.position.y, 0), 1, GameController.instance.currentBow, GameController.instance.currentOutfit);
-        player2 = SpawnFigure(playerPrefab, new Vector3(x, playerPrefab.transform.position.y, 0), -1, GameController.instance.currentBow, GameController.instance.currentOutfit);
-        player1.bow.aimSide = 1;
-        player2.bow.aimSide = 2;
+        float x = Side * Mathf.Abs(playerPrefab.transform.position.x);
+        player1 = SpawnFigure(playerPrefab, new Vector3(-x, playerPrefab.transform.position.y, 0), Side, GameController.instance.currentBow, GameController.instance.currentOutfit);
+        player2 = SpawnFigure(playerPrefab, new Vector3(x, playerPrefab.transform.position.y, 0), -Side, GameController.instance.currentBow, GameController.instance.currentOutfit);
+        player1.bow.aimSide = 1 + GameController.instance.control;
+        player2.bow.aimSide = 2 - GameController.instance.control;
         isRunMode2Player = true;
         PlayerPrefs.SetInt("PlayMode2PlayerNTime", PlayerPrefs.GetInt("PlayMode2PlayerNTime") + 1);
     }

@@ -16,6 +16,7 @@ public class SkeletonGraphicAnimtion : MonoBehaviour
         SkeletonGraphic skeleton = GetComponent<SkeletonGraphic>();
         skeleton.Skeleton.SetSkin(skin);
         skeleton.Skeleton.SetSlotsToSetupPose();
+        skeleton.Skeleton.SetAttachment("weapon", weapon);
     }
 
     /// <summary>

@@ -43,12 +43,15 @@ public class StickMan : MonoBehaviour
     }
 
     /// <summary>
-    /// The player's death: the game ends and the lose panel opens after the fall.
+    /// The player's death: the game ends, the run's score goes back to 0 (the best stays) and the
+    /// lose panel opens after the fall.
     /// </summary>
     public virtual IEnumerator DestroyGameObject()
     {
         effectShield.SetActive(false);
         Manager.instance.isEndGame = true;
+        GameController.instance.score = 0;
+        PlayerPrefs.SetInt("CurScore", 0);
         yield return new WaitForSeconds(1);
         UIManager.instance.OnLoseGameModeCampain();
     }

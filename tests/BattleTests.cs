@@ -72,9 +72,19 @@ public class BattleTests : GameTest
     }
 
     [Fact]
-    public void J3_ThePlayerKilledEndsOnTheLosePanelAtTheSameLevel()
+    public void J3_ThePlayerKilledEndsTheRunOnTheLosePanelAtTheSameLevel()
     {
-        StartCampaign(true);
+        // Past the first kill, so the heal item tutorial does not hold the enemy's aim.
+        LaunchWith(() =>
+        {
+            PlayerPrefs.SetInt("IsPlayTutorial", 1);
+            PlayerPrefs.SetInt("EnemyCount", 1);
+        });
+        Press("UIManager.PressedModeCampainBtnMainPanel");
+        var enemy = Live<EnemyController>();
+        enemy.GetHit(enemy.hp, "Body", null, null, 0);
+        Engine.Run(0.5f);
+        Assert.Equal(1, PlayerPrefs.GetInt("CurScore"));
         Player.hp = Player.curHp = 1;
         Engine.Run(20);
 
@@ -82,9 +92,13 @@ public class BattleTests : GameTest
         Assert.True(Manager.instance.isEndGame);
         Assert.True(UIManager.instance.endLoseModeCampainPanel.activeSelf);
         Assert.Equal(1, PlayerPrefs.GetInt("Level"));
+        Assert.Equal((0, 0), (GameController.instance.score, PlayerPrefs.GetInt("CurScore")));
+        Assert.Equal((1, 1), (GameController.instance.bestScore, PlayerPrefs.GetInt("BestScore")));
+        Assert.Equal("1", UIManager.instance.scoreTxtEndLoseGameModeCampain.text);
         Press("UIManager.PressedRestartLoseGameModeCampain");
         Assert.False(Player.isDie);
         Assert.True(UIManager.instance.modeCampainPanel.activeSelf);
+        Assert.Equal("0", UIManager.instance.scoreTxtModeCampainPanel.text);
         AssertNoErrors();
     }
 
@@ -137,14 +151,21 @@ public class BattleTests : GameTest
     }
 
     [Fact]
-    public void AMissedShotFlies()
+    public void AMissedShotFliesPastThePlayer()
     {
         StartQuietCampaign();
         var enemy = Live<EnemyController>();
         enemy.bow.CaculateAngleAndForceToTarget(false);
         enemy.bow.FireArrow(new Vector3(1, Mathf.Tan(enemy.bow.angleAutoFire), 0) * enemy.bow.forceAutoFire, true);
-        Engine.Run(3);
+        var arrow = Engine.Objects.Last(o => o.GetComponent<Arrow>() != null).transform;
+        float from = arrow.position.x, to = from;
+        for (int i = 0; i < 300 && arrow != null; i++)
+        {
+            to = arrow.position.x;
+            Engine.Step();
+        }
 
+        Assert.True(from > 0 && to < Player.transform.position.x, $"from {from} to {to}");
         Assert.Equal(Player.hp, Player.curHp);
     }
 
@@ -277,6 +298,43 @@ public class BattleTests : GameTest
         Press("UIManager.PressedReplayBtnEndGamePvP");
         Assert.Equal(0, GameController.instance.score1);
         Assert.False(UIManager.instance.endgamePvPPanel.activeSelf);
+
+        // With control on the right, saved from an earlier launch, player 1 stands, aims and
+        // scores on the right.
+        PlayerPrefs.SetInt("Control", 1);
+        Relaunch();
+        Press("UIManager.PressedMode2PlayerBtnMainPanel");
+        right = Manager.instance.player1;
+        left = Manager.instance.player2;
+        Assert.True(right.transform.position.x > 0);
+        ShootAt(right, left, 960);
+
+        Assert.InRange(GameController.instance.score1, 1, 2);
+        Assert.Equal("" + GameController.instance.score1, Find<Text>("ScoreRight").text);
+        Assert.Equal("0", Find<Text>("ScoreLeft").text);
         AssertNoErrors();
+    }
+
+    [Fact]
+    public void WhileAPlayerDrawsItsOwnLineShowsTheArcItsArrowFlies()
+    {
+        Launch();
+        Press("UIManager.PressedMode2PlayerBtnMainPanel");
+        var line = UIManager.instance.lineHintFire2;
+        Input.SetMouse(new Vector3(960, 360), true);
+        Engine.Step();
+        Input.SetMouse(new Vector3(820, 250), true);
+        Engine.Step();
+        Assert.Equal(0, UIManager.instance.lineHintFire1.positionCount);
+        Assert.Equal(20, line.positionCount);
+        Assert.Equal(Manager.instance.player2.bow.BowShaft.transform.position, line.GetPosition(0));
+        Vector3 at = line.GetPosition(6);
+
+        Input.SetMouse(new Vector3(820, 250), false);
+        Engine.Step();
+        Assert.Equal(0, line.positionCount);
+        var arrow = Engine.Objects.Last(o => o.GetComponent<Arrow>() != null).transform;
+        Engine.Run(0.3f);
+        Assert.True(Vector3.Distance(arrow.position, at) < 0.1f, $"{arrow.position} against {at}");
     }
 }

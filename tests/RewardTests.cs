@@ -1,33 +1,60 @@
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
+using Spine.Unity;
 using Xunit;
 
 public class RewardTests : GameTest
 {
     [Fact]
-    public void J9_TheBossListShowsItsRowsAndTheCompletionWheelPaysItsGift()
+    public void J9_BeatingTheListsLastBossOpensItsWheelWhichPays()
     {
-        Launch();
+        LaunchWith(() =>
+        {
+            PlayerPrefs.SetInt("Level", 3);
+            PlayerPrefs.SetInt("IsPlayTutorial", 1);
+        });
         Press("UIManager.PressedBlackListBtnMainPanel");
-        Engine.Run(1);
+        Engine.Run(2);
         var rows = UIManager.instance.contentParentBlackList.Cast<Transform>().ToList();
         Assert.Equal(new[] { "Ninja", "Knight", "Pirate" }, rows.Select(r => r.GetChild(0).GetChild(3).GetComponent<Text>().text));
-        Assert.All(rows, r => Assert.False(r.GetChild(0).GetChild(2).gameObject.activeSelf));
+        Assert.Equal(new[] { true, true, false }, rows.Select(r => r.GetChild(0).GetChild(2).gameObject.activeSelf));
+        int lastBow = UIManager.instance.bowBlackLists[2];
+        Press("UIManager.PressedBackBtnBlackListPanel");
 
-        Press("UIManager.OnCompleteBlackListPanel", "true");
-        Engine.Run(0.5f);
+        Press("UIManager.PressedModeCampainBtnMainPanel");
+        Manager.instance.player1.hp = Manager.instance.player1.curHp = 1000;
+        for (int i = 0; i < 5 && !Manager.instance.isSpawnBoss; i++)
+        {
+            var enemy = Engine.Objects.Select(o => o.GetComponent<EnemyController>()).First(e => e != null && !e.isDie);
+            enemy.GetHit(enemy.hp, "Head", null, null, 0);
+            Engine.Run(1.5f);
+        }
+        var boss = Engine.Objects.Select(o => o.GetComponent<BossController>()).First(b => b != null);
+        Assert.Equal(Manager.instance.bows[lastBow].GetComponent<BowScript>().idAnim, boss.bow.idAnim);
+        boss.GetHit(boss.hp, "Head", null, null, 0);
+        Engine.Run(4);
+
+        Assert.Equal(4, GameController.instance.level);
+        Assert.True(UIManager.instance.endWinModeCampainPanel.activeSelf);
         Assert.True(UIManager.instance.completeBlackListPanel.activeSelf);
-        Assert.Equal(3, UIManager.instance.contentCompleteBlackList.childCount);
+        Assert.Equal(new[] { "Ninja", "Knight", "Pirate" },
+            UIManager.instance.contentCompleteBlackList.Cast<Transform>().Select(r => r.GetChild(0).GetChild(3).GetComponent<Text>().text));
+        Assert.Equal("Cowboy", UIManager.instance.nameNextBossEndWinGameModeCampain.text);
+        Assert.Equal(Manager.instance.bows[UIManager.instance.bowBlackLists[0]].GetComponent<BowScript>().idAnim,
+            UIManager.instance.animEndWinGame.GetComponent<SkeletonGraphic>().Skeleton.Attachments["weapon"]);
+        Assert.Equal((4, 6), (PlayerPrefs.GetInt("StartLv"), PlayerPrefs.GetInt("EndLv")));
+
+        int gold = GameController.instance.gold;
         Press("UIManager.PressedClaimBtnCompleteBlackList");
         Engine.Run(5);
         Assert.True(UIManager.instance.tradeCompleteBlackList.activeSelf);
         Press("UIManager.PressedNoTrade");
         Engine.Run(1.5f);
-
-        bool gotBow = UIManager.instance.bowUnlockeds.Count == 2;
-        Assert.True(gotBow || GameController.instance.gold >= 50, "the wheel paid nothing");
-        Assert.True(UIManager.instance.spinAgain.activeSelf);
+        Assert.True(UIManager.instance.bowUnlockeds.Count == 2 || GameController.instance.gold >= gold + 50, "the wheel paid nothing");
+        Press("UIManager.PressedBackBtnCompleteBlackListPanel");
+        Assert.False(UIManager.instance.completeBlackListPanel.activeSelf);
+        Assert.True(UIManager.instance.endWinModeCampainPanel.activeSelf);
         AssertNoErrors();
     }
 
@@ -35,14 +62,17 @@ public class RewardTests : GameTest
     public void TheWheelRefreshesFreeOnceThenByAd()
     {
         Launch();
-        Press("UIManager.OnCompleteBlackListPanel", "true");
+        UIManager.instance.OnCompleteBlackListPanel(true);
         Engine.Run(0.5f);
         Press("UIManager.PressedRefreshBtnCompleteBlackListPanel");
-
         Assert.Equal(1, PlayerPrefs.GetInt("IsFreeRefresh"));
         Assert.True(UIManager.instance.watchAdsRefreshCompleteBlackList.activeSelf);
-        int firstGold = int.Parse(Find<Text>("WheelGold0").text);
-        Assert.InRange(firstGold, 100, 199);
+        Assert.InRange(int.Parse(Find<Text>("WheelGold0").text), 100, 199);
+
+        // The ad refreshes too: from the fourth refresh on, the gold doubles.
+        for (int i = 0; i < 3; i++) Press("UIManager.PressedRefreshBtnCompleteBlackListPanel");
+
+        Assert.InRange(int.Parse(Find<Text>("WheelGold0").text), 200, 399);
     }
 
     [Fact]

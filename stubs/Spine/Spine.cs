@@ -1,5 +1,6 @@
 // Stand-in for the Spine runtime (Spine, Spine.Unity): skeleton components whose animation state
-// records what was set on each track, and a skeleton that records its skin. Nothing is drawn.
+// records what was set on each track, and a skeleton that records its skin and attachments.
+// Nothing is drawn.
 using System.Collections.Generic;
 
 namespace Spine
@@ -22,8 +23,11 @@ namespace Spine
     public class Skeleton
     {
         public string Skin { get; private set; }
+        /// <summary>The attachment set on each slot.</summary>
+        public readonly Dictionary<string, string> Attachments = new Dictionary<string, string>();
         public void SetSkin(string skinName) => Skin = skinName;
         public void SetSlotsToSetupPose() { }
+        public void SetAttachment(string slotName, string attachmentName) => Attachments[slotName] = attachmentName;
     }
 }
 
