@@ -400,9 +400,9 @@ namespace UnityEngine
 
         // ---- A scene's references: what a saved scene would hold in an unset field ----
 
-        /// <summary>Gives a component's unset references blank children now, as the scene build
-        /// does at its end, so the host can dress them.</summary>
-        public static void FillReferences(object target) => Fill(target, 0);
+        /// <summary>A script of the game's own: a saved scene leaves such a field empty unless the
+        /// scene sets it.</summary>
+        private static bool IsGameScript(Type type) => typeof(MonoBehaviour).IsAssignableFrom(type) && type.Assembly != typeof(Engine).Assembly;
 
         private static void Fill(object target, int depth)
         {
@@ -414,7 +414,7 @@ namespace UnityEngine
                 if (type == typeof(string)) f.SetValue(target, "");
                 else if (type.IsArray) f.SetValue(target, Array.CreateInstance(type.GetElementType(), 0));
                 else if (type.IsGenericType && typeof(IList).IsAssignableFrom(type)) f.SetValue(target, Activator.CreateInstance(type));
-                else if (owner != null && depth < 3 && (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type)) && !type.IsAbstract)
+                else if (owner != null && depth < 3 && (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type)) && !type.IsAbstract && !IsGameScript(type))
                 {
                     var child = new GameObject(f.Name);
                     child.transform.SetParent(owner.transform, false);
