@@ -54,7 +54,8 @@ public static class Program
         }
     }
 
-    /// <summary>Calls a method the way a Unity button's persistent call does.</summary>
+    /// <summary>Calls a method the way a Unity button's persistent call does, when a player's tap
+    /// could reach a button of the scene that calls it.</summary>
     public static string Press(string target, string arg)
     {
         int slash = target.IndexOf('/');
@@ -63,14 +64,18 @@ public static class Program
         if (call.Length != 2) return "press takes [OBJECT/]Component.Method";
         var objects = objectName == null ? Engine.Objects : Engine.Objects.Where(o => o.name == objectName);
         if (objectName != null && !objects.Any()) return "no object " + objectName;
-        var component = objects.OrderBy(o => o.activeInHierarchy ? 0 : 1)
+        var components = objects.OrderBy(o => o.activeInHierarchy ? 0 : 1)
             .SelectMany(o => o.GetComponentsInChildren<MonoBehaviour>(true).Where(c => c.gameObject == o))
-            .FirstOrDefault(c => c.GetType().Name == call[0]);
+            .Where(c => c.GetType().Name == call[0]).ToList();
+        var component = components.FirstOrDefault(c => Scenes.Buttons.ContainsKey((c, call[1]))) ?? components.FirstOrDefault();
         if (component == null) return "no component " + call[0] + (objectName == null ? "" : " on " + objectName);
         var method = component.GetType().GetMethods().FirstOrDefault(m => m.Name == call[1] && m.GetParameters().Length == (arg == null ? 0 : 1));
         if (method == null) return "no method " + call[0] + "." + call[1] + (arg == null ? "()" : "(ARG)");
         object[] args = arg == null ? new object[0] : new[] { Convert(arg, method.GetParameters()[0].ParameterType) };
         if (args.Length == 1 && args[0] == null) return "no object " + arg;
+        if (!Scenes.Buttons.TryGetValue((component, call[1]), out var buttons)) return "refused: no button calls " + call[0] + "." + call[1];
+        string why = null;
+        if (!buttons.Any(button => (why = Untappable(button(arg))) == null)) return "refused: " + why;
         try
         {
             var result = method.Invoke(component, args);
@@ -84,6 +89,18 @@ public static class Program
         }
         Engine.Step();
         return "pressed " + target + (arg == null ? "" : " " + arg);
+    }
+
+    /// <summary>Why a player's tap misses the button (its panel closed, hidden, greyed out or
+    /// covered), or null when it reaches it.</summary>
+    private static string Untappable(GameObject button)
+    {
+        if (button == null) return "no such button";
+        if (!button.activeInHierarchy) return button.name + " is not on screen";
+        var image = button.GetComponent<Graphic>();
+        if (image != null && !image.raycastTarget) return button.name + " is greyed out";
+        if (Scenes.Covers.TryGetValue(button, out var cover) && cover.activeInHierarchy) return button.name + " is covered by " + cover.name;
+        return null;
     }
 
     private static object Convert(string arg, Type type)
@@ -102,6 +119,8 @@ public static class Program
     {
         var go = Engine.Find(name);
         if (go == null) return "no object " + name;
+        string why = Untappable(go);
+        if (why != null) return "refused: " + why;
         var position = Camera.main.WorldToScreenPoint(go.transform.position);
         var data = new PointerEventData { position = position, pointerCurrentRaycast = new RaycastResult { gameObject = go } };
         Input.SetMouse(position, true);

@@ -105,25 +105,26 @@ public class BattleTests : GameTest
     [Fact]
     public void J4_HealUsesAnItemThenBuysOneForGoldAndNotBelowIt()
     {
-        StartQuietCampaign();
+        LaunchWith(() =>
+        {
+            PlayerPrefs.SetInt("Heal", 1);
+            CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetInt("Gold", 150);
+        });
+        Press("UIManager.PressedModeCampainBtnMainPanel");
+        UIManager.instance.animTutorial.enabled = false;
         Player.curHp = 2;
         Press("UIManager.PressedHealBtnModeCampain");
         Assert.Equal(Player.hp, Player.curHp);
         Assert.Equal(0, GameController.instance.heal);
         Assert.Equal(1, PlayerPrefs.GetInt("UseNHeal"));
 
-        GameController.instance.gold = 150;
         Player.curHp = 2;
         Press("UIManager.PressedHealBtnModeCampain");
+
         Assert.Equal(Player.hp, Player.curHp);
         Assert.Equal(50, GameController.instance.gold);
         Assert.Equal("", UIManager.instance.healTxtModeCampainPanel.text);
         Assert.False(UIManager.instance.healImgModeCampainPanel.raycastTarget);
-
-        Player.curHp = 2;
-        Press("UIManager.PressedHealBtnModeCampain");
-        Assert.Equal(2, Player.curHp);
-        Assert.Equal(50, GameController.instance.gold);
         AssertNoErrors();
     }
 

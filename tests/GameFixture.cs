@@ -47,6 +47,8 @@ public abstract class GameTest
 
     protected static GameObject Find(string name) => Engine.Find(name);
     protected static T Find<T>(string name) where T : Component => Engine.Find(name).GetComponent<T>();
-    protected static string Press(string call, string arg = null) => Program.Press(call, arg);
+    /// <summary>A player's press or tap, which must reach its button.</summary>
+    protected static void Press(string call, string arg = null) => Assert.StartsWith("pressed", Program.Press(call, arg));
+    protected static void Tap(string name) => Assert.StartsWith("tapped", Program.Tap(name));
     protected static void AssertNoErrors() => Assert.True(Engine.Errors.Count == 0, string.Join("\n", Engine.Errors.Take(3)));
 }

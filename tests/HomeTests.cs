@@ -88,7 +88,7 @@ public class HomeTests : GameTest
     public void J15_RecompensePaysHealsShieldsAndGold()
     {
         Launch();
-        Press("UIManager.OnStartRecompense");
+        UIManager.instance.OnStartRecompense();
         Press("UIManager.PressedOkRecompensePanel");
         Engine.Run(1.5f);
 
@@ -102,7 +102,7 @@ public class HomeTests : GameTest
     public void J16_TheBannerLiftsThePanels()
     {
         Launch();
-        Press("BannerManager.SetUIHaveBanner");
+        Find<BannerManager>("BannerManager").SetUIHaveBanner();
 
         Assert.Equal(90, ((RectTransform)UIManager.instance.mainPanel.transform).offsetMin.y);
         Assert.Equal(-100, ((RectTransform)UIManager.instance.bgMainPanel.transform).offsetMin.y);

@@ -97,9 +97,15 @@ public class RewardTests : GameTest
     public void J13_APurchaseAnsweredUnpaidGrantsNothingAndAPaidOneGrantsThePack()
     {
         Launch();
+        Press("UIManager.PressedCoinStoreMainPanel");
+        Press("UIManager.PressedCoinTabCoinStore");
         Press("UIManager.PressedBuyCoinCoinStore", "0");
-        Press("UIManager.PressedBuyNowStarterPackPanel");
+        Press("UIManager.PressedBackBtnCoinStorePanel");
+        Press("UIManager.PressedVipAccessBtnMainPanel");
         Press("UIManager.PressedGetVipAccessPanel");
+        Press("UIManager.PressedBackBtnVipAccesPanel");
+        Press("UIManager.OnStartStarterPackPanel");
+        Press("UIManager.PressedBuyNowStarterPackPanel");
         Engine.Run(1);
         Assert.Equal(0, GameController.instance.gold);
         Assert.Equal(0, PlayerPrefs.GetInt("IsStarterPack"));

@@ -1,4 +1,5 @@
 using System.Linq;
+using CodeStage.AntiCheat.ObscuredTypes;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -12,17 +13,22 @@ public class StoreTests : GameTest
         Press("UIManager.PressedBowStoreBtnMainPanel");
     }
 
+    private static void OpenBowStoreWithGold(int gold)
+    {
+        LaunchWith(() => ObscuredPrefs.SetInt("Gold", gold));
+        Press("UIManager.PressedBowStoreBtnMainPanel");
+    }
+
     private static SuperScrollUI BowStore => UIManager.instance.bowStorePanel.GetComponent<SuperScrollUI>();
 
     [Fact]
     public void J7_BowStorePicksEquipsAndUnlocksARandomBowForGold()
     {
-        OpenBowStore();
-        Program.Tap("Bow3");
+        OpenBowStoreWithGold(1000);
+        Tap("Bow3");
         Assert.Equal("Ranger", Find<Text>("SelectedBow").text);
         Assert.Equal(0, GameController.instance.currentBow);
 
-        GameController.instance.gold = 1000;
         Press("BowStorePanel/SuperScrollUI.PressedUnlockBowBtn");
         Engine.Run(5);
 
@@ -40,9 +46,9 @@ public class StoreTests : GameTest
     [Fact]
     public void RandomUnlockIsRefusedWhenGoldIsShort()
     {
-        OpenBowStore();
-        GameController.instance.gold = 299;
-        Press("BowStorePanel/SuperScrollUI.PressedUnlockBowBtn");
+        OpenBowStoreWithGold(299);
+        Assert.False(Find<Image>("Unlock").raycastTarget);
+        Program.Press("BowStorePanel/SuperScrollUI.PressedUnlockBowBtn", null);
         Engine.Run(5);
 
         Assert.Single(UIManager.instance.bowUnlockeds);
@@ -54,12 +60,12 @@ public class StoreTests : GameTest
     public void TappingAnUnlockedBowEquipsItAndItsInfoBubbleOpensItsCard()
     {
         OpenBowStore(0, 5);
-        Program.Tap("Bow5");
+        Tap("Bow5");
         Assert.Equal(5, GameController.instance.currentBow);
         Assert.Equal(5, PlayerPrefs.GetInt("CurBow"));
         Assert.True(UIManager.instance.infoObjBowStorePanel.activeSelf);
 
-        Program.Tap("BowInfoButton");
+        Tap("BowInfoButton");
 
         Assert.True(UIManager.instance.infoCharBowStorePanel.activeSelf);
     }
@@ -105,7 +111,7 @@ public class StoreTests : GameTest
 
         GameController.instance.gold = 1000;
         Press("UIManager.PressedOutFitBtnMainPanel");
-        Program.Tap("Outfit1");
+        Tap("Outfit1");
         Assert.True(UIManager.instance.upgradeBtnOutfitStore.raycastTarget);
         Press("UIManager.PressedUpgradeOutfitStore");
 
@@ -120,7 +126,7 @@ public class StoreTests : GameTest
     {
         LaunchWith(() => PlayerPrefs.SetInt("EnemyCount", 4));
         Press("UIManager.PressedOutFitBtnMainPanel");
-        Program.Tap("Outfit1");
+        Tap("Outfit1");
 
         var slot = UIManager.instance.outfitUI[0];
         Assert.False(slot.canUse);
@@ -138,7 +144,7 @@ public class StoreTests : GameTest
 
         Press("UIManager.PressedSettingBtnMainPanel");
         Press("UIManager.PressedMusicBtnSettingPanel");
-        Press("UIEffect.EffectClickDownButton", "MainPanel");
+        Press("UIEffect.EffectClickDownButton", "ControlSide");
         Assert.Same(SoundAndAudioManager.instance.clickButton, SoundAndAudioManager.instance.otherSource.lastShot);
     }
 }
