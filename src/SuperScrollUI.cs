@@ -51,8 +51,13 @@ public class SuperScrollUI : MonoBehaviour, IPointerDownHandler, IPointerUpHandl
         isClickBtn = false;
         curTime = 0;
 
-        rdAccessory = 0;
-        curAccessory = 0;
+        // A paid spin keeps its stop and step until it ends (the scroll stays off until then), so
+        // it goes on where it was when the panel opens again.
+        if (scroll.enabled)
+        {
+            rdAccessory = 0;
+            curAccessory = 0;
+        }
     }
 
     private void Update()
@@ -137,8 +142,8 @@ public class SuperScrollUI : MonoBehaviour, IPointerDownHandler, IPointerUpHandl
             else
             {
                 // isRandomAccessory is cleared at the top of the coroutine, so this starts only
-                // once.
-                StartCoroutine(EndRandomBowCompleteBlackList());
+                // once. It runs on UIManager so closing the panel does not stop the grant.
+                UIManager.instance.StartCoroutine(EndRandomBowCompleteBlackList());
             }
         }
     }
@@ -189,7 +194,7 @@ public class SuperScrollUI : MonoBehaviour, IPointerDownHandler, IPointerUpHandl
         if (GameController.instance.gold >= valueAccessory[curContent])
         {
             infoObj.SetActive(false);
-            StartCoroutine(UIManager.instance.EffectCoinMoneyPanel(- valueAccessory[curContent], false));
+            UIManager.instance.StartCoroutine(UIManager.instance.EffectCoinMoneyPanel(- valueAccessory[curContent], false));
             if (listAccessoryLockeds.Count > 1)
             {
                 // Picks a stop index two to three laps around the locked list, so the spin always
@@ -215,7 +220,7 @@ public class SuperScrollUI : MonoBehaviour, IPointerDownHandler, IPointerUpHandl
             // color.
             randomSpin.GetComponent<Image>().DOKill();
             randomSpin.GetComponent<Image>().color = Color.white;
-            StartCoroutine(UnlockBow());
+            UIManager.instance.StartCoroutine(UnlockBow());
         }
     }
 

@@ -57,6 +57,30 @@ public class StoreTests : GameTest
     }
 
     [Fact]
+    public void ARandomUnlockPaidForGoesOnAndIsGrantedWhileTheStoreIsClosed()
+    {
+        OpenBowStoreWithGold(1000);
+        var spin = BowStore.randomSpin.GetComponent<Image>();
+        Press("BowStorePanel/SuperScrollUI.PressedUnlockBowBtn");
+        Engine.Run(0.1f);
+        Press("UIManager.PressedBackBtnBowStorePanel");
+        Engine.Run(1);
+        Assert.Equal("700", Find<Text>("Gold").text);
+
+        // Reopened, the spin runs its two laps or more from where it was, not one step to the first slot.
+        Press("UIManager.PressedBowStoreBtnMainPanel");
+        Engine.Run(2.5f);
+        Assert.Single(UIManager.instance.bowUnlockeds);
+        for (int i = 0; i < 60 && spin.color == Color.white; i++) Engine.Run(0.05f);
+        Press("UIManager.PressedBackBtnBowStorePanel");
+        Engine.Run(2);
+
+        Assert.Equal(2, UIManager.instance.bowUnlockeds.Count);
+        Assert.True(BowStore.scroll.enabled);
+        AssertNoErrors();
+    }
+
+    [Fact]
     public void TappingAnUnlockedBowEquipsItAndItsInfoBubbleOpensItsCard()
     {
         OpenBowStore(0, 5);
