@@ -486,9 +486,9 @@ public class DailyBonusManager : MonoBehaviour
         else
         {
             int typeContentMission = 0;
-            // Picks the saved content type for today's wrapped slot (1..7). That type indexes
+            // Picks the saved content type for the shown day's slot (1..7). That type indexes
             // contentWeekMissions for this slot.
-            switch (curDay % 7 + color * 7)
+            switch (curMissionDay + 1)
             {
                 case 1:
                     typeContentMission = PlayerPrefsX.GetIntArray("Day1Week")[mission];

@@ -94,6 +94,29 @@ public class RewardTests : GameTest
     }
 
     [Fact]
+    public void AfterWeekOneAnEarlierDaysMissionPaysWhatThatDayShows()
+    {
+        LaunchWith(() =>
+        {
+            PlayerPrefs.SetInt("DayMission", 10);
+            for (int day = 1; day <= 7; day++) PlayerPrefsX.SetIntArray("Day" + day + "Week", new int[6]);
+            PlayerPrefsX.SetIntArray("Day3Week", new[] { 1, 0, 0, 0, 0, 0 });
+            PlayerPrefsX.SetIntArray("CountMission", new int[7]);
+            PlayerPrefsX.SetIntArray("Day1", new[] { 1, 0, 0, 0, 0, 0 });
+        });
+        Press("DailyBonusManager.PressedBtnMissionMainPanel");
+        Press("DailyBonusManager.LoadDataMission", "0");
+        Assert.Equal("80", Find<Text>("MissionGold1").text);
+
+        Press("DailyBonusManager.PressedGetGoldMission", "0");
+        Engine.Run(2.5f);
+
+        Assert.Equal(2, PlayerPrefsX.GetIntArray("Day1")[0]);
+        Assert.Equal(80, GameController.instance.gold);
+        AssertNoErrors();
+    }
+
+    [Fact]
     public void J13_APurchaseAnsweredUnpaidGrantsNothingAndAPaidOneGrantsThePack()
     {
         Launch();
