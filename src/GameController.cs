@@ -230,11 +230,16 @@ public class GameController : MonoBehaviour
 
     private void Awake()
     {
-        // The first instance is kept as the singleton; every copy is still marked
-        // DontDestroyOnLoad.
+        // The first instance is kept as the singleton and survives scene loads; a copy from a
+        // later load of its scene destroys itself.
         if (instance == null)
         {
             instance = this;
+        }
+        else
+        {
+            Destroy(gameObject);
+            return;
         }
 
         DontDestroyOnLoad(gameObject);
