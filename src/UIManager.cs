@@ -641,7 +641,7 @@ public class UIManager : MonoBehaviour
         {
             damage += UpgradeManager.instance.bowLevel[GameController.instance.currentBow] * 0.3f * damage;
         }
-        progressDmgOutfit.fillAmount = (float)damage / 25;
+        progressDmgBowStore.fillAmount = (float)damage / 25;
 
         SetValueUpgradeBowSelectedBowStorePanel(GameController.instance.currentBow);
 
@@ -2417,7 +2417,7 @@ public class UIManager : MonoBehaviour
     public void SetValueInfoBowSelecetedBowStorePanel(int ID, bool isUpgrade)
     {
         float hp = 6;
-        if (GameController.instance.currentOutfit >= 0 && UpgradeManager.instance.outfitLevel[GameController.instance.currentOutfit] > 0)
+        if (GameController.instance.currentOutfit >= 0)
         {
             hp += Manager.instance.outfitOfPlayers[GameController.instance.currentOutfit].outfit.GetComponent<OufitController>().hpAdded;
             hp += Manager.instance.outfitOfPlayers[GameController.instance.currentOutfit].outfit.GetComponent<OufitController>().hpUpgraded * UpgradeManager.instance.outfitLevel[GameController.instance.currentOutfit];
@@ -3072,7 +3072,7 @@ public class UIManager : MonoBehaviour
         SetScoreTxtWinGameModeCampain();
         SetLevelTxtWinGameModeCampain();
         SetLevelTxtMainPanel();
-        mode2PlayerPanel.SetActive(false);
+        modeCampainPanel.SetActive(false);
         endWinModeCampainPanel.SetActive(true);
         nameNextBossEndWinGameModeCampain.text = Manager.instance.outfitOfPlayers[outfitBlackLists[(GameController.instance.level - GameController.instance.startLv) % (GameController.instance.endLv - GameController.instance.startLv + 1)]].outfit.GetComponent<OufitController>().nameOutfit;
         animEndWinGame.SetSkinAndWeapon(Manager.instance.outfitOfPlayers[outfitBlackLists[(GameController.instance.level - GameController.instance.startLv) % (GameController.instance.endLv - GameController.instance.startLv + 1)]].outfit.GetComponent<OufitController>().idAnim,
@@ -4010,7 +4010,7 @@ public class UIManager : MonoBehaviour
     {
         if (bowParentGetVideoRewardPanel.childCount > 0)
         {
-            Destroy(newBowGetNewWeaponPanel.GetChild(0).gameObject);
+            Destroy(bowParentGetVideoRewardPanel.GetChild(0).gameObject);
         }
         switch (GameController.instance.countWatchAdsBonus)
         {
