@@ -2180,7 +2180,7 @@ public class DailyBonusManager : MonoBehaviour
             }
             else
             {
-                progressReward.fillAmount += (curProgress / 1000f) / count;
+                progressReward.fillAmount += (curProgress - startProgress) / 1000f / count;
             }
             yield return new WaitForSeconds(0.02f);
         }

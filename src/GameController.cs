@@ -104,6 +104,7 @@ public static class GamePlayProcess
         {
             action(true);
         }
+        www.Dispose();
     }
 }
 

@@ -65,14 +65,15 @@ public class JalvenorCoiLamCCGiKoBiet : MonoBehaviour
     {
         // Range with ints excludes the top, so the target is 10 to 29 arrows.
         arrowFire = Random.Range(10, 30);
+        GameController.instance.countArrow = 0;
     }
 
     public void OnFireArrow(int countArrowFire)
     {
         GameController.instance.countArrow += countArrowFire;
-        // Equality, not at-least, so a single call that adds several arrows can step past the
-        // target and it will never fire.
-        if (GameController.instance.countArrow == arrowFire)
+        // Fires once a game, on the call that brings the count to the target or, with several
+        // arrows at once, past it.
+        if (GameController.instance.countArrow >= arrowFire && GameController.instance.countArrow - countArrowFire < arrowFire)
             DemCungBanRaLamCCAk();
     }
 }

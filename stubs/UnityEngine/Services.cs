@@ -135,12 +135,10 @@ namespace UnityEngine
     /// <summary>A real HTTP GET; error holds the failure, or stays null on success.</summary>
     public class WWW
     {
+        private readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(5) };
         private readonly Task<string> request;
-        public WWW(string url)
-        {
-            var client = new HttpClient { Timeout = TimeSpan.FromSeconds(5) };
-            request = client.GetStringAsync(url);
-        }
+        public WWW(string url) => request = client.GetStringAsync(url);
+        public void Dispose() => client.Dispose();
         public bool isDone => request.IsCompleted;
         public string error => !request.IsCompleted ? null : request.IsCompletedSuccessfully ? null : request.Exception?.GetBaseException().Message ?? "cancelled";
         public string text => request.IsCompletedSuccessfully ? request.Result : "";
