@@ -466,15 +466,6 @@ public class DailyBonusManager : MonoBehaviour
         // The old total is kept so the bar can animate from the old value to the new one.
         int prevScoreReward = curScoreReward;
         int curDay = PlayerPrefs.GetInt("DayMission");
-        int color;
-        if (curDay % 7 == 0)
-        {
-            color = 1;
-        }
-        else
-        {
-            color = 0;
-        }
         // Week one reads score and gold from the fixed missions. Later weeks read them from the
         // random content chosen for each slot.
         if (curDay <= 7)
