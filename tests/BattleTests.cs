@@ -36,7 +36,7 @@ public class BattleTests : GameTest
     }
 
     [Fact]
-    public void J3_CampaignKillsPayThenTheBossComesAndItsDeathWinsTheLevel()
+    public void CampaignKillsPayThenTheBossComesAndItsDeathWinsTheLevel()
     {
         StartCampaign(true);
         Player.hp = Player.curHp = 1000;
@@ -72,7 +72,7 @@ public class BattleTests : GameTest
     }
 
     [Fact]
-    public void J3_ThePlayerKilledEndsTheRunOnTheLosePanelAtTheSameLevel()
+    public void ThePlayerKilledEndsTheRunOnTheLosePanelAtTheSameLevel()
     {
         // Past the first kill, so the heal item tutorial does not hold the enemy's aim.
         LaunchWith(() =>
@@ -103,7 +103,7 @@ public class BattleTests : GameTest
     }
 
     [Fact]
-    public void J4_HealUsesAnItemThenBuysOneForGoldAndNotBelowIt()
+    public void HealUsesAnItemThenBuysOneForGoldAndNotBelowIt()
     {
         LaunchWith(() =>
         {
@@ -207,7 +207,7 @@ public class BattleTests : GameTest
     }
 
     [Fact]
-    public void J5_BeforeTheTutorialEndsTheEnemyHoldsItsFire()
+    public void BeforeTheTutorialEndsTheEnemyHoldsItsFire()
     {
         StartCampaign(false);
         Engine.Run(2.5f);
@@ -222,7 +222,7 @@ public class BattleTests : GameTest
     }
 
     [Fact]
-    public void J5_AfterTheFirstKillTheHealItemTutorialWaitsForAHitThenPointsAtHeal()
+    public void AfterTheFirstKillTheHealItemTutorialWaitsForAHitThenPointsAtHeal()
     {
         StartCampaign(true);
         var enemy = Live<EnemyController>();
@@ -277,7 +277,7 @@ public class BattleTests : GameTest
     }
 
     [Fact]
-    public void J6_TwoPlayersScoreHitsAndTheClockEndsTheMatch()
+    public void TwoPlayersScoreHitsAndTheClockEndsTheMatch()
     {
         Launch();
         Press("UIManager.PressedMode2PlayerBtnMainPanel");

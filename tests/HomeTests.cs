@@ -6,7 +6,7 @@ using Xunit;
 public class HomeTests : GameTest
 {
     [Fact]
-    public void J2_HomeShowsTheValuesAndTheFreeGiftCountsDownPaysAndWaitsLonger()
+    public void HomeShowsTheValuesAndTheFreeGiftCountsDownPaysAndWaitsLonger()
     {
         Launch();
         Assert.Equal("0", Find<Text>("Gold").text);
@@ -31,7 +31,7 @@ public class HomeTests : GameTest
     }
 
     [Fact]
-    public void J10_LoginGiftPaysDayOneThenDayTwoOnTheNextDay()
+    public void LoginGiftPaysDayOneThenDayTwoOnTheNextDay()
     {
         Launch();
         Assert.True(DailyBonusManager.instance.dailyBonusPanel.activeSelf);
@@ -63,7 +63,7 @@ public class HomeTests : GameTest
     }
 
     [Fact]
-    public void J12_SettingsCycleTheLanguageAndSaveTheToggles()
+    public void SettingsCycleTheLanguageAndSaveTheToggles()
     {
         Launch();
         Press("UIManager.PressedSettingBtnMainPanel");
@@ -85,7 +85,7 @@ public class HomeTests : GameTest
     }
 
     [Fact]
-    public void J15_RecompensePaysHealsShieldsAndGold()
+    public void RecompensePaysHealsShieldsAndGold()
     {
         Launch();
         UIManager.instance.OnStartRecompense();
@@ -99,7 +99,7 @@ public class HomeTests : GameTest
     }
 
     [Fact]
-    public void J16_TheBannerLiftsThePanels()
+    public void TheBannerLiftsThePanels()
     {
         Launch();
         Find<BannerManager>("BannerManager").SetUIHaveBanner();

@@ -6,7 +6,7 @@ using Xunit;
 public class LaunchTests : GameTest
 {
     [Fact]
-    public void J1_FirstLaunchSeedsSaveDataFillsTheBarAndLoadsTheGameScene()
+    public void FirstLaunchSeedsSaveDataFillsTheBarAndLoadsTheGameScene()
     {
         Application.systemLanguage = SystemLanguage.German;
         Engine.LoadScene(0);

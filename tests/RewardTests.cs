@@ -7,7 +7,7 @@ using Xunit;
 public class RewardTests : GameTest
 {
     [Fact]
-    public void J9_BeatingTheListsLastBossOpensItsWheelWhichPays()
+    public void BeatingTheListsLastBossOpensItsWheelWhichPays()
     {
         LaunchWith(() =>
         {
@@ -76,7 +76,7 @@ public class RewardTests : GameTest
     }
 
     [Fact]
-    public void J11_AMissionMetIsClaimedForGoldAndScore()
+    public void AMissionMetIsClaimedForGoldAndScore()
     {
         Launch();
         PlayerPrefs.SetInt("PlayModeCampainNTime", 1);
@@ -117,7 +117,7 @@ public class RewardTests : GameTest
     }
 
     [Fact]
-    public void J13_APurchaseAnsweredUnpaidGrantsNothingAndAPaidOneGrantsThePack()
+    public void APurchaseAnsweredUnpaidGrantsNothingAndAPaidOneGrantsThePack()
     {
         Launch();
         Press("UIManager.PressedCoinStoreMainPanel");
@@ -146,7 +146,7 @@ public class RewardTests : GameTest
     }
 
     [Fact]
-    public void J14_TheFirstWatchAdsTierPaysItsRewardAndOpensTheNext()
+    public void TheFirstWatchAdsTierPaysItsRewardAndOpensTheNext()
     {
         Launch();
         Assert.True(UIManager.instance.watchAdsBonusPanel.activeSelf);

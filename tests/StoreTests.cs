@@ -22,7 +22,7 @@ public class StoreTests : GameTest
     private static SuperScrollUI BowStore => UIManager.instance.bowStorePanel.GetComponent<SuperScrollUI>();
 
     [Fact]
-    public void J7_BowStorePicksEquipsAndUnlocksARandomBowForGold()
+    public void BowStorePicksEquipsAndUnlocksARandomBowForGold()
     {
         OpenBowStoreWithGold(1000);
         Tap("Bow3");
@@ -124,7 +124,7 @@ public class StoreTests : GameTest
     }
 
     [Fact]
-    public void J8_AMissionReachedUnlocksTheOutfitWhichIsEquippedAndUpgradedForGold()
+    public void AMissionReachedUnlocksTheOutfitWhichIsEquippedAndUpgradedForGold()
     {
         LaunchWith(() => PlayerPrefs.SetInt("EnemyCount", 10));
         Assert.True(UIManager.instance.getNewWeaponPanel.activeSelf);
