@@ -167,7 +167,7 @@ public class EnemyController : StickMan
                 {
                     if (GameController.instance.isPlayTutorial == 1)
                     {
-                        int rd = (int)Random.Range(0, 100);
+                        int rd = Random.Range(0, 100);
 
                         // Chance per roll that the enemy shoots. Level 40 gives 30 and level 150
                         // reaches the cap of 85. Below level 20 it is fixed at 25.
@@ -194,7 +194,7 @@ public class EnemyController : StickMan
                                     // 6, and 6 × 0.285 ≈ 1.7, so only rd1 values 0 and 1 pass
                                     // (2%).
                                     float rate = Mathf.Clamp((5 + 0.01f * GameController.instance.level), 5, 30);
-                                    int rd1 = (int)Random.Range(0, 100);
+                                    int rd1 = Random.Range(0, 100);
                                     if (rd1 < rate * waitTime)
                                     {
                                         GetShieldItem(1.5f, true);
@@ -203,7 +203,7 @@ public class EnemyController : StickMan
                                 else if (GameController.instance.level > 30)
                                 {
                                     float rate = 5;
-                                    int rd1 = (int)Random.Range(0, 100);
+                                    int rd1 = Random.Range(0, 100);
                                     if (rd1 < rate * waitTime)
                                     {
                                         GetShieldItem(1.5f, true);
@@ -216,13 +216,13 @@ public class EnemyController : StickMan
                             if (GameController.instance.level < 20)
                             {
                                 // Level 10 gives 0.02 × 1.08^10 ≈ 0.043.
-                                rateMiss = Mathf.Clamp(0.02f * Mathf.Pow(1.08f, (float)GameController.instance.level), 0.02f, 0.3f);
+                                rateMiss = Mathf.Clamp(0.02f * Mathf.Pow(1.08f, GameController.instance.level), 0.02f, 0.3f);
                             }
                             else
                             {
                                 // Level 20 gives 0.02 + 0.1 × 1.008^20 ≈ 0.137. The 0.3 cap is
                                 // reached near level 129.
-                                rateMiss = Mathf.Clamp(0.02f + 0.1f * Mathf.Pow(1.008f, (float)GameController.instance.level), 0.12f, 0.3f);
+                                rateMiss = Mathf.Clamp(0.02f + 0.1f * Mathf.Pow(1.008f, GameController.instance.level), 0.12f, 0.3f);
                             }
                             if (Manager.instance.isRevive)
                             {

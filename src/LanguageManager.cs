@@ -166,7 +166,7 @@ public class LanguageManager : MonoBehaviour
         continueBtn.text = dataLanguage.listLanguages[GameController.instance.language].contentLanguages.continueTxt;
         noThankBtn.text = dataLanguage.listLanguages[GameController.instance.language].contentLanguages.noThank;
         time.text = dataLanguage.listLanguages[GameController.instance.language].contentLanguages.time;
-        nextLevel.text = dataLanguage.listLanguages[GameController.instance.language].contentLanguages.nextLevel; ;
+        nextLevel.text = dataLanguage.listLanguages[GameController.instance.language].contentLanguages.nextLevel;
         menuEndWin.text = dataLanguage.listLanguages[GameController.instance.language].contentLanguages.menu;
         // Built from two separate strings joined by a space, so word order is fixed for every
         // language.

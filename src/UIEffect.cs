@@ -24,7 +24,7 @@ public class UIEffect : MonoBehaviour
     // Up Btn
     public void EffectClickUpButton(Transform obj)
     {
-        obj.localScale = new Vector3(1, 1, 1);
+        obj.localScale = Vector3.one;
     }
 
     // Gold gift end: the amount shown reaches the gold
@@ -81,7 +81,7 @@ public class UIEffect : MonoBehaviour
         }
         else
         {
-            StartCoroutine(EndTutorialItem2());;
+            StartCoroutine(EndTutorialItem2());
         }
     }
     public IEnumerator EndTutorialItem1()

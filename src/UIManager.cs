@@ -483,7 +483,7 @@ public class UIManager : MonoBehaviour
         {
             CrossPromotionManager.instance.sprIconMainPanel.transform.parent.gameObject.SetActive(false);
         }
-        progressBlackListMainPanel.fillAmount = (float)(GameController.instance.level - GameController.instance.startLv) / (float)(GameController.instance.endLv - GameController.instance.startLv + 1);
+        progressBlackListMainPanel.fillAmount = (float)(GameController.instance.level - GameController.instance.startLv) / (GameController.instance.endLv - GameController.instance.startLv + 1);
         int outfitUnlock = outfitUnlockeds.Count;
         int bowUnlock = 30 - bowlockeds.Count;
         if (GameController.instance.isVipAccess == 1)
@@ -505,7 +505,7 @@ public class UIManager : MonoBehaviour
             bowUnlock++;
         }
         progressBowStoreMainPanel.fillAmount = (float)bowUnlock / 35;
-        progressOutfitMainPanel.fillAmount = (float)outfitUnlock / 20f;
+        progressOutfitMainPanel.fillAmount = outfitUnlock / 20f;
         DailyBonusManager.instance.UpdateMissionIconOnHome();
         noticeOutfitStore.SetActive(SetNoticeOutfitStorePanel());
         noticeBowStore.SetActive(SetNoticeBowStorePanel());
@@ -608,14 +608,14 @@ public class UIManager : MonoBehaviour
         {
             damage += UpgradeManager.instance.bowLevel[GameController.instance.currentBow] * 0.3f * damage;
         }
-        progressDmgOutfit.fillAmount = (float)damage / 25;
+        progressDmgOutfit.fillAmount = damage / 25;
 
         float hp = 6;
         if (GameController.instance.currentOutfit >= 0 && UpgradeManager.instance.outfitLevel[GameController.instance.currentOutfit] > 0)
         {
             hp += 1 * UpgradeManager.instance.outfitLevel[GameController.instance.currentOutfit];
         }
-        progressHpOutfit.fillAmount = (float)hp / 60;
+        progressHpOutfit.fillAmount = hp / 60;
 
         SetValueUpgradeOutfitSelectedOufitStorePanel(GameController.instance.currentOutfit);
         JalvenorCoiLamCCGiKoBiet.instance.OnStartShop();
@@ -634,14 +634,14 @@ public class UIManager : MonoBehaviour
         {
             hp += 1 * UpgradeManager.instance.outfitLevel[GameController.instance.currentOutfit];
         }
-        progressHpBowStore.fillAmount = (float)hp / 60;
+        progressHpBowStore.fillAmount = hp / 60;
 
         float damage = Manager.instance.bows[GameController.instance.currentBow].GetComponent<BowScript>().damage;
         if (UpgradeManager.instance.bowLevel[GameController.instance.currentBow] > 0)
         {
             damage += UpgradeManager.instance.bowLevel[GameController.instance.currentBow] * 0.3f * damage;
         }
-        progressDmgBowStore.fillAmount = (float)damage / 25;
+        progressDmgBowStore.fillAmount = damage / 25;
 
         SetValueUpgradeBowSelectedBowStorePanel(GameController.instance.currentBow);
 
@@ -1597,7 +1597,7 @@ public class UIManager : MonoBehaviour
                 Destroy(bowToTrade.GetChild(0).gameObject);
             }
             GameObject spawn0 = Instantiate(bowUI[idBowBonusWatAdsBonusPanel[GameController.instance.countWatchAdsBonus]].character, bowToTrade);
-            spawn0.transform.localScale = new Vector3(1f, 1f, 1f);
+            spawn0.transform.localScale = Vector3.one;
             spawn0.transform.localPosition = Vector3.zero;
             coinToTrade.SetActive(false);
             if (curGift % 5 < 4)
@@ -1614,7 +1614,7 @@ public class UIManager : MonoBehaviour
                     Destroy(bowFromTrade.GetChild(0).gameObject);
                 }
                 GameObject spawn1 = Instantiate(bowUI[rdBowCompleteBlackList].character, bowFromTrade);
-                spawn1.transform.localScale = new Vector3(1f, 1f, 1f);
+                spawn1.transform.localScale = Vector3.one;
                 spawn1.transform.localPosition = Vector3.zero;
             }
         }
@@ -2320,14 +2320,14 @@ public class UIManager : MonoBehaviour
                 hp += 2 * UpgradeManager.instance.outfitLevel[GameController.instance.currentOutfit];
             }
         }
-        StartCoroutine(SetAnimProgressInfoHpBowStorePanel((float)hp / 60, 0));
+        StartCoroutine(SetAnimProgressInfoHpBowStorePanel(hp / 60, 0));
         infoNameBowStorePanel.text = accessoryUI.nameBow;
         if (weaponSelectedBowStore.childCount > 0)
         {
             Destroy(weaponSelectedBowStore.GetChild(0).gameObject);
         }
         GameObject spawn0 = Instantiate(accessoryUI.character, weaponSelectedBowStore);
-        spawn0.transform.localScale = new Vector3(1f, 1f, 1f);
+        spawn0.transform.localScale = Vector3.one;
         spawn0.transform.localPosition = Vector3.zero;
 
         if (accessoryUI.canUse)
@@ -3618,7 +3618,7 @@ public class UIManager : MonoBehaviour
                     Destroy(bowParentWatchAdsBonusPanel[i].GetChild(0).gameObject);
                 }
                 GameObject spawn0 = Instantiate(bowUI[idBowBonusWatAdsBonusPanel[i]].character, bowParentWatchAdsBonusPanel[i]);
-                spawn0.transform.localScale = new Vector3(1f, 1f, 1f);
+                spawn0.transform.localScale = Vector3.one;
                 spawn0.transform.localPosition = Vector3.zero;
             }
         }
@@ -3687,7 +3687,7 @@ public class UIManager : MonoBehaviour
                     Destroy(bowParentWatchAdsBonusPanel[i].GetChild(0).gameObject);
                 }
                 GameObject spawn0 = Instantiate(bowUI[ids[i]].character, bowParentWatchAdsBonusPanel[i]);
-                spawn0.transform.localScale = new Vector3(1f, 1f, 1f);
+                spawn0.transform.localScale = Vector3.one;
                 spawn0.transform.localPosition = Vector3.zero;
             }
             PlayerPrefsX.SetIntArray("IDBowBonusWatAdsBonusPanel", ids.ToArray());
@@ -4057,7 +4057,7 @@ public class UIManager : MonoBehaviour
         }
         GameObject spawn = Instantiate(bowUI[idBowBonusWatAdsBonusPanel[GameController.instance.countWatchAdsBonus]].character, bowParentGetVideoRewardPanel);
         bowlockeds.Remove(bowUI[idBowBonusWatAdsBonusPanel[GameController.instance.countWatchAdsBonus]]);
-        spawn.transform.localScale = new Vector3(1f, 1f, 1f);
+        spawn.transform.localScale = Vector3.one;
         spawn.transform.localPosition = Vector3.zero;
         getVideoRewardPanel.SetActive(true);
     }
