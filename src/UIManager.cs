@@ -325,17 +325,17 @@ public class UIManager : MonoBehaviour
         }
 
         bowBlackLists.Clear();
-        int[] list1 = PlayerPrefsX.GetIntArray("BowBoss");
-        for (int i = 0; i < list1.Length; i++)
+        int[] bowBoss = PlayerPrefsX.GetIntArray("BowBoss");
+        for (int i = 0; i < bowBoss.Length; i++)
         {
-            bowBlackLists.Add(list1[i]);
+            bowBlackLists.Add(bowBoss[i]);
         }
 
         outfitBlackLists.Clear();
-        int[] list2 = PlayerPrefsX.GetIntArray("OutfitBoss");
-        for (int i = 0; i < list2.Length; i++)
+        int[] outfitBoss = PlayerPrefsX.GetIntArray("OutfitBoss");
+        for (int i = 0; i < outfitBoss.Length; i++)
         {
-            outfitBlackLists.Add(list2[i]);
+            outfitBlackLists.Add(outfitBoss[i]);
         }
         if (bowBlackLists.Count == 0 || GameController.instance.endLv < GameController.instance.level)
         {
@@ -649,11 +649,11 @@ public class UIManager : MonoBehaviour
         if (bowParentSelectedBowStore.childCount > 0)
         {
             bowParentSelectedBowStore.GetChild(0).gameObject.Recycle();
-            GameObject spawnWeapon0 = Manager.instance.bows[GameController.instance.currentBow].GetComponent<BowScript>().bowUI.Spawn(bowParentSelectedBowStore, Vector3.zero);
-            spawnWeapon0.transform.localScale = Vector3.one;
+            GameObject spawnBow = Manager.instance.bows[GameController.instance.currentBow].GetComponent<BowScript>().bowUI.Spawn(bowParentSelectedBowStore, Vector3.zero);
+            spawnBow.transform.localScale = Vector3.one;
             arrowParentSelectedBowStore.GetChild(0).gameObject.Recycle();
-            GameObject spawnWeapon1 = Manager.instance.bows[GameController.instance.currentBow].GetComponent<BowScript>().arrowUI.Spawn(arrowParentSelectedBowStore);
-            spawnWeapon1.transform.localScale = Vector3.one;
+            GameObject spawnArrow = Manager.instance.bows[GameController.instance.currentBow].GetComponent<BowScript>().arrowUI.Spawn(arrowParentSelectedBowStore);
+            spawnArrow.transform.localScale = Vector3.one;
         }
         animBowSelectedBowStore.GetComponent<BowUIAnim>().OnStartMove();
 
@@ -706,28 +706,28 @@ public class UIManager : MonoBehaviour
                         isRunGiftAnim = false;
                     }
                     SetGiftBtnMainPanel(false);
-                    int cur0 = timeGiftCur / 60;
-                    int cur1 = timeGiftCur % 60;
-                    if (cur0 < 10)
+                    int minutes = timeGiftCur / 60;
+                    int seconds = timeGiftCur % 60;
+                    if (minutes < 10)
                     {
-                        if (cur1 < 10)
+                        if (seconds < 10)
                         {
-                            timeGiftTxt.text = "0" + cur0 + " 0" + cur1;
+                            timeGiftTxt.text = "0" + minutes + " 0" + seconds;
                         }
                         else
                         {
-                            timeGiftTxt.text = "0" + cur0 + " " + cur1;
+                            timeGiftTxt.text = "0" + minutes + " " + seconds;
                         }
                     }
                     else
                     {
-                        if (cur1 < 10)
+                        if (seconds < 10)
                         {
-                            timeGiftTxt.text = cur0 + " 0" + cur1;
+                            timeGiftTxt.text = minutes + " 0" + seconds;
                         }
                         else
                         {
-                            timeGiftTxt.text = cur0 + " " + cur1;
+                            timeGiftTxt.text = minutes + " " + seconds;
                         }
                     }
                 }
@@ -1134,29 +1134,29 @@ public class UIManager : MonoBehaviour
 
         rewardBtnBlackList.SetActive(false);
 
-        foreach (Transform I in contentParentBlackList)
+        foreach (Transform child in contentParentBlackList)
         {
-            Destroy(I.gameObject);
+            Destroy(child.gameObject);
         }
         startLv = GameController.instance.startLv;
         endLv = GameController.instance.endLv;
 
         for (int i = 0; i <= endLv - startLv; i++)
         {
-            GameObject blaclListInstance = Instantiate(contentBlackList, contentParentBlackList);
-            blaclListInstance.transform.GetChild(0).GetChild(0).GetComponent<AddOutfitStickMan>().SetSkinStickManUI(Manager.instance.outfitOfPlayers[outfitBlackLists[i]].outfit.GetComponent<OufitController>().skin);
-            Instantiate(Manager.instance.outfitOfPlayers[outfitBlackLists[i]].outfit.GetComponent<OufitController>().outfitUI, blaclListInstance.transform.GetChild(0).GetChild(0));
-            Instantiate(Manager.instance.bows[bowBlackLists[i]].GetComponent<BowScript>().bowUI, blaclListInstance.transform.GetChild(0).GetChild(1));
+            GameObject blackListInstance = Instantiate(contentBlackList, contentParentBlackList);
+            blackListInstance.transform.GetChild(0).GetChild(0).GetComponent<AddOutfitStickMan>().SetSkinStickManUI(Manager.instance.outfitOfPlayers[outfitBlackLists[i]].outfit.GetComponent<OufitController>().skin);
+            Instantiate(Manager.instance.outfitOfPlayers[outfitBlackLists[i]].outfit.GetComponent<OufitController>().outfitUI, blackListInstance.transform.GetChild(0).GetChild(0));
+            Instantiate(Manager.instance.bows[bowBlackLists[i]].GetComponent<BowScript>().bowUI, blackListInstance.transform.GetChild(0).GetChild(1));
             if (i + 1 > (GameController.instance.level - startLv) % (endLv - startLv + 1))
             {
-                blaclListInstance.transform.GetChild(0).GetChild(2).gameObject.SetActive(false);
+                blackListInstance.transform.GetChild(0).GetChild(2).gameObject.SetActive(false);
             }
             else
             {
-                StartCoroutine(blaclListInstance.GetComponent<BlackListUI>().SetBossDefeat((endLv - startLv + 2) * 0.25f + 0.25f * i));
+                StartCoroutine(blackListInstance.GetComponent<BlackListUI>().SetBossDefeat((endLv - startLv + 2) * 0.25f + 0.25f * i));
             }
-            blaclListInstance.transform.GetChild(0).GetChild(3).GetComponent<Text>().text = Manager.instance.outfitOfPlayers[outfitBlackLists[i]].outfit.GetComponent<OufitController>().nameOutfit;
-            StartCoroutine(blaclListInstance.GetComponent<BlackListUI>().OnStartBlackList(0.25f * i));
+            blackListInstance.transform.GetChild(0).GetChild(3).GetComponent<Text>().text = Manager.instance.outfitOfPlayers[outfitBlackLists[i]].outfit.GetComponent<OufitController>().nameOutfit;
+            StartCoroutine(blackListInstance.GetComponent<BlackListUI>().OnStartBlackList(0.25f * i));
         }
     }
 
@@ -1433,23 +1433,23 @@ public class UIManager : MonoBehaviour
         PlayerPrefs.SetInt("EndLv", GameController.instance.endLv);
 
         bowBlackLists.Clear();
-        List<int> list1 = new List<int>();
+        List<int> bowBoss = new List<int>();
         outfitBlackLists.Clear();
-        List<int> list2 = new List<int>();
+        List<int> outfitBoss = new List<int>();
         switch (GameController.instance.level / 18)
         {
             case 0:
                 for (int i = 0; i < count; i++)
                 {
                     int curLv = (GameController.instance.level - 1 + i) % GameController.instance.bow1.Count;
-                    list1.Add(GameController.instance.bow1[curLv]);
+                    bowBoss.Add(GameController.instance.bow1[curLv]);
                     bowBlackLists.Add(GameController.instance.bow1[curLv]);
 
                 }
                 for (int i = 0; i < count; i++)
                 {
                     int curLv = (GameController.instance.level - 1 + i) % 18;
-                    list2.Add(curLv);
+                    outfitBoss.Add(curLv);
                     outfitBlackLists.Add(curLv);
                 }
                 break;
@@ -1457,13 +1457,13 @@ public class UIManager : MonoBehaviour
                 for (int i = 0; i < count; i++)
                 {
                     int curLv = (GameController.instance.level - 1 + i) % GameController.instance.bow2Discrete.Count;
-                    list1.Add(GameController.instance.bow2Discrete[curLv]);
+                    bowBoss.Add(GameController.instance.bow2Discrete[curLv]);
                     bowBlackLists.Add(GameController.instance.bow2Discrete[curLv]);
                 }
                 for (int i = 0; i < count; i++)
                 {
                     int curLv = (GameController.instance.level - 1 + i) % 18;
-                    list2.Add(curLv);
+                    outfitBoss.Add(curLv);
                     outfitBlackLists.Add(curLv);
                 }
                 break;
@@ -1473,19 +1473,19 @@ public class UIManager : MonoBehaviour
                     int curLv = (GameController.instance.level - 1 + i) % (GameController.instance.bow2Together.Count + GameController.instance.bow3Discrete.Count);
                     if (curLv < GameController.instance.bow2Together.Count)
                     {
-                        list1.Add(GameController.instance.bow2Together[curLv]);
+                        bowBoss.Add(GameController.instance.bow2Together[curLv]);
                         bowBlackLists.Add(GameController.instance.bow2Together[curLv]);
                     }
                     else
                     {
-                        list1.Add(GameController.instance.bow3Discrete[curLv - GameController.instance.bow2Together.Count]);
+                        bowBoss.Add(GameController.instance.bow3Discrete[curLv - GameController.instance.bow2Together.Count]);
                         bowBlackLists.Add(GameController.instance.bow3Discrete[curLv - GameController.instance.bow2Together.Count]);
                     }
                 }
                 for (int i = 0; i < count; i++)
                 {
                     int curLv = (GameController.instance.level - 1 + i) % 18;
-                    list2.Add(curLv);
+                    outfitBoss.Add(curLv);
                     outfitBlackLists.Add(curLv);
                 }
                 break;
@@ -1493,26 +1493,26 @@ public class UIManager : MonoBehaviour
                 for (int i = 0; i < count; i++)
                 {
                     int curLv = (GameController.instance.level - 1 + i) % GameController.instance.bow3Together.Count;
-                    list1.Add(GameController.instance.bow3Together[curLv]);
+                    bowBoss.Add(GameController.instance.bow3Together[curLv]);
                     bowBlackLists.Add(GameController.instance.bow3Together[curLv]);
                 }
                 for (int i = 0; i < count; i++)
                 {
                     int curLv = (GameController.instance.level - 1 + i) % 18;
-                    list2.Add(curLv);
+                    outfitBoss.Add(curLv);
                     outfitBlackLists.Add(curLv);
                 }
                 break;
         }
-        PlayerPrefsX.SetIntArray("BowBoss", list1.ToArray());
-        PlayerPrefsX.SetIntArray("OutfitBoss", list2.ToArray());
+        PlayerPrefsX.SetIntArray("BowBoss", bowBoss.ToArray());
+        PlayerPrefsX.SetIntArray("OutfitBoss", outfitBoss.ToArray());
     }
 
     public void PressedBackBtnCompleteBlackListPanel()
     {
-        foreach (Transform I in contentCompleteBlackList)
+        foreach (Transform child in contentCompleteBlackList)
         {
-            Destroy(I.gameObject);
+            Destroy(child.gameObject);
         }
         animCompleteBlackList.SetBool("IsRun", false);
         animCompleteBlackList.Play(0, 0, 0);
@@ -1596,9 +1596,9 @@ public class UIManager : MonoBehaviour
             {
                 Destroy(bowToTrade.GetChild(0).gameObject);
             }
-            GameObject spawn0 = Instantiate(bowUI[idBowBonusWatAdsBonusPanel[GameController.instance.countWatchAdsBonus]].character, bowToTrade);
-            spawn0.transform.localScale = Vector3.one;
-            spawn0.transform.localPosition = Vector3.zero;
+            GameObject spawnTo = Instantiate(bowUI[idBowBonusWatAdsBonusPanel[GameController.instance.countWatchAdsBonus]].character, bowToTrade);
+            spawnTo.transform.localScale = Vector3.one;
+            spawnTo.transform.localPosition = Vector3.zero;
             coinToTrade.SetActive(false);
             if (curGift % 5 < 4)
             {
@@ -1613,9 +1613,9 @@ public class UIManager : MonoBehaviour
                 {
                     Destroy(bowFromTrade.GetChild(0).gameObject);
                 }
-                GameObject spawn1 = Instantiate(bowUI[rdBowCompleteBlackList].character, bowFromTrade);
-                spawn1.transform.localScale = Vector3.one;
-                spawn1.transform.localPosition = Vector3.zero;
+                GameObject spawnFrom = Instantiate(bowUI[rdBowCompleteBlackList].character, bowFromTrade);
+                spawnFrom.transform.localScale = Vector3.one;
+                spawnFrom.transform.localPosition = Vector3.zero;
             }
         }
         tradeCompleteBlackList.SetActive(true);
@@ -2119,10 +2119,10 @@ public class UIManager : MonoBehaviour
         infoCharOutfitPanel.SetActive(true);
     }
 
-    public void GetOutfitUnlockOutfitPanel(AccessoryUI bowUI)
+    public void GetOutfitUnlockOutfitPanel(AccessoryUI accessoryUI)
     {
         getNewWeaponPanel.SetActive(true);
-        nameNewWeapon.text = bowUI.nameOutfit;
+        nameNewWeapon.text = accessoryUI.nameOutfit;
         if (GameController.instance.music == 1)
         {
             getNewWeaponPanel.GetComponent<AudioSource>().Play();
@@ -2131,21 +2131,21 @@ public class UIManager : MonoBehaviour
         animGetNewWeapon.gameObject.SetActive(true);
         newBowPanel.SetActive(true);
         effectNewBow.SetActive(true);
-        outfitUnlockeds.Add(bowUI.ID);
-        bowUI.canUse = true;
-        bowUI.shopSlotImg.color = bowUI.unLockColor;
-        bowUI.nameOutfitTxt.color = bowUI.lockColor;
-        animGetNewWeapon.SetSkinAndWeapon(Manager.instance.outfitOfPlayers[bowUI.ID - 1].outfit.GetComponent<OufitController>().idAnim,
+        outfitUnlockeds.Add(accessoryUI.ID);
+        accessoryUI.canUse = true;
+        accessoryUI.shopSlotImg.color = accessoryUI.unLockColor;
+        accessoryUI.nameOutfitTxt.color = accessoryUI.lockColor;
+        animGetNewWeapon.SetSkinAndWeapon(Manager.instance.outfitOfPlayers[accessoryUI.ID - 1].outfit.GetComponent<OufitController>().idAnim,
                 Manager.instance.bows[GameController.instance.currentBow].GetComponent<BowScript>().idAnim);
-        animGetNewWeapon.OnStart(Manager.instance.outfitOfPlayers[bowUI.ID - 1].outfit.GetComponent<OufitController>().idAnim,
+        animGetNewWeapon.OnStart(Manager.instance.outfitOfPlayers[accessoryUI.ID - 1].outfit.GetComponent<OufitController>().idAnim,
                 Manager.instance.bows[GameController.instance.currentBow].GetComponent<BowScript>().idAnim, true);
         PlayerPrefsX.SetIntArray("OutfitUnlocked", outfitUnlockeds.ToArray());
-        idCurrentOutfitUnlock = bowUI.ID;
+        idCurrentOutfitUnlock = accessoryUI.ID;
         if (newBowGetNewWeaponPanel.childCount > 0)
         {
             Destroy(newBowGetNewWeaponPanel.GetChild(0).gameObject);
         }
-        outfitLockeds.Remove(bowUI);
+        outfitLockeds.Remove(accessoryUI);
         isEquipBow = false;
     }
 
@@ -2292,10 +2292,10 @@ public class UIManager : MonoBehaviour
             arrowParentSelectedBowStore.GetChild(0).gameObject.Recycle();
         }
 
-        GameObject spawnWeapon0 = Manager.instance.bows[accessoryUI.ID].GetComponent<BowScript>().bowUI.Spawn(bowParentSelectedBowStore, Vector3.zero);
-        spawnWeapon0.transform.localScale = Vector3.one;
-        GameObject spawnWeapon1 = Manager.instance.bows[accessoryUI.ID].GetComponent<BowScript>().arrowUI.Spawn(arrowParentSelectedBowStore);
-        spawnWeapon1.transform.localScale = Vector3.one;
+        GameObject spawnBow = Manager.instance.bows[accessoryUI.ID].GetComponent<BowScript>().bowUI.Spawn(bowParentSelectedBowStore, Vector3.zero);
+        spawnBow.transform.localScale = Vector3.one;
+        GameObject spawnArrow = Manager.instance.bows[accessoryUI.ID].GetComponent<BowScript>().arrowUI.Spawn(arrowParentSelectedBowStore);
+        spawnArrow.transform.localScale = Vector3.one;
 
         animBowSelectedBowStore.GetComponent<BowUIAnim>().OnStartMove();
 
@@ -2326,9 +2326,9 @@ public class UIManager : MonoBehaviour
         {
             Destroy(weaponSelectedBowStore.GetChild(0).gameObject);
         }
-        GameObject spawn0 = Instantiate(accessoryUI.character, weaponSelectedBowStore);
-        spawn0.transform.localScale = Vector3.one;
-        spawn0.transform.localPosition = Vector3.zero;
+        GameObject spawn = Instantiate(accessoryUI.character, weaponSelectedBowStore);
+        spawn.transform.localScale = Vector3.one;
+        spawn.transform.localPosition = Vector3.zero;
 
         if (accessoryUI.canUse)
         {
@@ -2362,10 +2362,10 @@ public class UIManager : MonoBehaviour
             arrowParentUpgradePanel.GetChild(0).gameObject.Recycle();
         }
 
-        GameObject spawnWeapon0 = Manager.instance.bows[GameController.instance.currentBow].GetComponent<BowScript>().bowUI.Spawn(bowParentUpgradePanel);
-        spawnWeapon0.transform.localScale = Vector3.one;
-        GameObject spawnWeapon1 = Manager.instance.bows[GameController.instance.currentBow].GetComponent<BowScript>().arrowUI.Spawn(arrowParentUpgradePanel);
-        spawnWeapon1.transform.localScale = Vector3.one;
+        GameObject spawnBow = Manager.instance.bows[GameController.instance.currentBow].GetComponent<BowScript>().bowUI.Spawn(bowParentUpgradePanel);
+        spawnBow.transform.localScale = Vector3.one;
+        GameObject spawnArrow = Manager.instance.bows[GameController.instance.currentBow].GetComponent<BowScript>().arrowUI.Spawn(arrowParentUpgradePanel);
+        spawnArrow.transform.localScale = Vector3.one;
         upgradeBowPanel.SetActive(true);
         UpgradeManager.instance.UpgradeBow(GameController.instance.currentBow);
         SetValueUpgradeBowSelectedBowStorePanel(GameController.instance.currentBow);
@@ -2894,10 +2894,10 @@ public class UIManager : MonoBehaviour
         }
     }
 
-    public IEnumerator EffectScoreModeCampainPanel(int coinAdd)
+    public IEnumerator EffectScoreModeCampainPanel(int scoreAdd)
     {
         int score = GameController.instance.score;
-        GameController.instance.score += coinAdd;
+        GameController.instance.score += scoreAdd;
 
         PlayerPrefs.SetInt("CurScore", GameController.instance.score);
         if (GameController.instance.bestScore < GameController.instance.score)
@@ -2906,9 +2906,9 @@ public class UIManager : MonoBehaviour
             PlayerPrefs.SetInt("BestScore", GameController.instance.score);
             instance.SetBestScoreTxtMainPanel();
         }
-        if (coinAdd < 10)
+        if (scoreAdd < 10)
         {
-            for (int i = 0; i < coinAdd; ++i)
+            for (int i = 0; i < scoreAdd; ++i)
             {
                 yield return new WaitForSeconds(0.025f);
                 score++;
@@ -2922,20 +2922,20 @@ public class UIManager : MonoBehaviour
                 yield return new WaitForSeconds(0.025f);
                 if (i == 9)
                 {
-                    score += coinAdd - coinAdd / 10 * 9;
+                    score += scoreAdd - scoreAdd / 10 * 9;
                 }
                 else
                 {
-                    score += coinAdd / 10;
+                    score += scoreAdd / 10;
                 }
                 SetScoreTxtModeCampain(score);
             }
         }
     }
 
-    public void RunEffectScoreModeCampain(int coinAdd)
+    public void RunEffectScoreModeCampain(int scoreAdd)
     {
-        StartCoroutine(EffectScoreModeCampainPanel(coinAdd));
+        StartCoroutine(EffectScoreModeCampainPanel(scoreAdd));
     }
 
     public void OnLoseGameModeCampain()
@@ -3191,28 +3191,28 @@ public class UIManager : MonoBehaviour
 
     public void SetTimeTxtMode2Player(int time)
     {
-        int cur0 = time / 60;
-        int cur1 = time % 60;
-        if (cur0 < 10)
+        int minutes = time / 60;
+        int seconds = time % 60;
+        if (minutes < 10)
         {
-            if (cur1 < 10)
+            if (seconds < 10)
             {
-                timeMode2PlayerTxt.text = "0" + cur0 + " 0" + cur1;
+                timeMode2PlayerTxt.text = "0" + minutes + " 0" + seconds;
             }
             else
             {
-                timeMode2PlayerTxt.text = "0" + cur0 + " " + cur1;
+                timeMode2PlayerTxt.text = "0" + minutes + " " + seconds;
             }
         }
         else
         {
-            if (cur1 < 10)
+            if (seconds < 10)
             {
-                timeMode2PlayerTxt.text = cur0 + " 0" + cur1;
+                timeMode2PlayerTxt.text = minutes + " 0" + seconds;
             }
             else
             {
-                timeMode2PlayerTxt.text = cur0 + " " + cur1;
+                timeMode2PlayerTxt.text = minutes + " " + seconds;
             }
         }
     }
@@ -3334,11 +3334,11 @@ public class UIManager : MonoBehaviour
                 if (bowParentSelectedBowStore.childCount > 0)
                 {
                     bowParentSelectedBowStore.GetChild(0).gameObject.Recycle();
-                    GameObject spawnWeapon0 = Manager.instance.bows[GameController.instance.currentBow].GetComponent<BowScript>().bowUI.Spawn(bowParentSelectedBowStore, Vector3.zero);
-                    spawnWeapon0.transform.localScale = Vector3.one;
+                    GameObject spawnBow = Manager.instance.bows[GameController.instance.currentBow].GetComponent<BowScript>().bowUI.Spawn(bowParentSelectedBowStore, Vector3.zero);
+                    spawnBow.transform.localScale = Vector3.one;
                     arrowParentSelectedBowStore.GetChild(0).gameObject.Recycle();
-                    GameObject spawnWeapon1 = Manager.instance.bows[GameController.instance.currentBow].GetComponent<BowScript>().arrowUI.Spawn(arrowParentSelectedBowStore);
-                    spawnWeapon1.transform.localScale = Vector3.one;
+                    GameObject spawnArrow = Manager.instance.bows[GameController.instance.currentBow].GetComponent<BowScript>().arrowUI.Spawn(arrowParentSelectedBowStore);
+                    spawnArrow.transform.localScale = Vector3.one;
 
                 }
                 animBowSelectedBowStore.GetComponent<BowUIAnim>().OnStartMove();
@@ -3617,9 +3617,9 @@ public class UIManager : MonoBehaviour
                 {
                     Destroy(bowParentWatchAdsBonusPanel[i].GetChild(0).gameObject);
                 }
-                GameObject spawn0 = Instantiate(bowUI[idBowBonusWatAdsBonusPanel[i]].character, bowParentWatchAdsBonusPanel[i]);
-                spawn0.transform.localScale = Vector3.one;
-                spawn0.transform.localPosition = Vector3.zero;
+                GameObject spawn = Instantiate(bowUI[idBowBonusWatAdsBonusPanel[i]].character, bowParentWatchAdsBonusPanel[i]);
+                spawn.transform.localScale = Vector3.one;
+                spawn.transform.localPosition = Vector3.zero;
             }
         }
         else
@@ -3686,9 +3686,9 @@ public class UIManager : MonoBehaviour
                 {
                     Destroy(bowParentWatchAdsBonusPanel[i].GetChild(0).gameObject);
                 }
-                GameObject spawn0 = Instantiate(bowUI[ids[i]].character, bowParentWatchAdsBonusPanel[i]);
-                spawn0.transform.localScale = Vector3.one;
-                spawn0.transform.localPosition = Vector3.zero;
+                GameObject spawn = Instantiate(bowUI[ids[i]].character, bowParentWatchAdsBonusPanel[i]);
+                spawn.transform.localScale = Vector3.one;
+                spawn.transform.localPosition = Vector3.zero;
             }
             PlayerPrefsX.SetIntArray("IDBowBonusWatAdsBonusPanel", ids.ToArray());
             idBowBonusWatAdsBonusPanel = ids.ToArray();
