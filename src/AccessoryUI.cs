@@ -103,9 +103,9 @@ public class AccessoryUI : MonoBehaviour
                         valueMission = countMission;
                         // Float division, so 30 of 40 headshots gives 0.75 rather than 0. Image
                         // clamps fillAmount to 0..1, so 50 of 40 shows a full bar.
-                        float a1 = (float)valueCurrent / valueMission;
-                        progressBar.fillAmount = a1;
-                        if (a1 >= 1)
+                        float progressHeadshots = (float)valueCurrent / valueMission;
+                        progressBar.fillAmount = progressHeadshots;
+                        if (progressHeadshots >= 1)
                         {
                             // canUse is only ever set true in this method, so a slot that is
                             // already usable stays usable even if the counter is lower later.
@@ -140,9 +140,9 @@ public class AccessoryUI : MonoBehaviour
                         // bosses.
                         valueCurrent = PlayerPrefs.GetInt("Level") - 1;
                         valueMission = countMission;
-                        float a2 = (float)valueCurrent / valueMission;
-                        progressBar.fillAmount = a2;
-                        if (a2 >= 1)
+                        float progressBosses = (float)valueCurrent / valueMission;
+                        progressBar.fillAmount = progressBosses;
+                        if (progressBosses >= 1)
                         {
                             canUse = true;
                         }
@@ -167,9 +167,9 @@ public class AccessoryUI : MonoBehaviour
                     case MissionToAchiveOutFit.KillNEnemy:
                         valueCurrent = PlayerPrefs.GetInt("EnemyCount");
                         valueMission = countMission;
-                        float a3 = (float)valueCurrent / valueMission;
-                        progressBar.fillAmount = a3;
-                        if (a3 >= 1)
+                        float progressEnemies = (float)valueCurrent / valueMission;
+                        progressBar.fillAmount = progressEnemies;
+                        if (progressEnemies >= 1)
                         {
                             canUse = true;
                         }
@@ -194,9 +194,9 @@ public class AccessoryUI : MonoBehaviour
                     case MissionToAchiveOutFit.PlayGameNDays:
                         valueCurrent = PlayerPrefs.GetInt("Day");
                         valueMission = countMission;
-                        float a4 = (float)valueCurrent / valueMission;
-                        progressBar.fillAmount = a4;
-                        if (a4 >= 1)
+                        float progressDays = (float)valueCurrent / valueMission;
+                        progressBar.fillAmount = progressDays;
+                        if (progressDays >= 1)
                         {
                             canUse = true;
                         }
@@ -221,9 +221,9 @@ public class AccessoryUI : MonoBehaviour
                     case MissionToAchiveOutFit.ShootNArrow:
                         valueCurrent = PlayerPrefs.GetInt("ArrowShootedCount");
                         valueMission = countMission;
-                        float a5 = (float)valueCurrent / valueMission;
-                        progressBar.fillAmount = a5;
-                        if (a5 >= 1)
+                        float progressArrows = (float)valueCurrent / valueMission;
+                        progressBar.fillAmount = progressArrows;
+                        if (progressArrows >= 1)
                         {
                             canUse = true;
                         }
@@ -249,9 +249,9 @@ public class AccessoryUI : MonoBehaviour
                         // Compared against "MaxGold", not the current coin balance.
                         valueCurrent = PlayerPrefs.GetInt("MaxGold");
                         valueMission = countMission;
-                        float a6 = (float)valueCurrent / valueMission;
-                        progressBar.fillAmount = a6;
-                        if (a6 >= 1)
+                        float progressGold = (float)valueCurrent / valueMission;
+                        progressBar.fillAmount = progressGold;
+                        if (progressGold >= 1)
                         {
                             canUse = true;
                         }

@@ -304,8 +304,8 @@ public class DailyBonusManager : MonoBehaviour
         }
         // If "DayMission" is past 8 but no random week was ever saved, the player is put back on
         // day 8 with a fresh set. Otherwise the week lookups below would index an empty array.
-        int[] arrMission2 = PlayerPrefsX.GetIntArray("Day1Week");
-        if (arrMission2.Length == 0 && curDay > 8)
+        int[] day1Week = PlayerPrefsX.GetIntArray("Day1Week");
+        if (day1Week.Length == 0 && curDay > 8)
         {
             curDay = 8;
             PlayerPrefs.SetInt("DayMission", curDay);
@@ -313,22 +313,22 @@ public class DailyBonusManager : MonoBehaviour
             SetNewMission();
         }
         // When this is 1, multiples of 7 map to the last slot instead of slot 0. The slot index is
-        // curDay % 7 + color * 7 - 1: for example, day 7 gives 6, day 14 gives 6, and day 8 gives
+        // curDay % 7 + weekEnd * 7 - 1: for example, day 7 gives 6, day 14 gives 6, and day 8 gives
         // 0.
-        int color;
+        int weekEnd;
         if (curDay % 7 == 0)
         {
-            color = 1;
+            weekEnd = 1;
         }
         else
         {
-            color = 0;
+            weekEnd = 0;
         }
         // Shows the "not yet" cover only on days after the current slot. For example, on day 10
         // (slot 2) covers 3..6 are active.
         for (int i = 0; i < 7; i++)
         {
-            if (i <= curDay % 7 + color * 7 - 1)
+            if (i <= curDay % 7 + weekEnd * 7 - 1)
             {
                 notDay[i].SetActive(false);
             }
@@ -381,14 +381,14 @@ public class DailyBonusManager : MonoBehaviour
         dailyMissionPanel.SetActive(true);
         LoadScoreReward();
         int curDay = PlayerPrefs.GetInt("DayMission");
-        int color;
+        int weekEnd;
         if (curDay % 7 == 0)
         {
-            color = 1;
+            weekEnd = 1;
         }
         else
         {
-            color = 0;
+            weekEnd = 0;
         }
         if (curDay <= 7)
         {
@@ -396,7 +396,7 @@ public class DailyBonusManager : MonoBehaviour
         }
         else
         {
-            LoadDataMissionCurDay(curDay % 7 + color * 7 - 1);
+            LoadDataMissionCurDay(curDay % 7 + weekEnd * 7 - 1);
         }
     }
 
@@ -549,14 +549,14 @@ public class DailyBonusManager : MonoBehaviour
                 break;
         }
         int curDay = PlayerPrefs.GetInt("DayMission");
-        int color;
+        int weekEnd;
         if (curDay % 7 == 0)
         {
-            color = 1;
+            weekEnd = 1;
         }
         else
         {
-            color = 0;
+            weekEnd = 0;
         }
         if (curDay <= 7)
         {
@@ -783,7 +783,7 @@ public class DailyBonusManager : MonoBehaviour
             // Bow ids chosen per day by SetNewMission. Entry [day] names the bow for slot 1 on
             // that day.
             int[] arrWeekMission = PlayerPrefsX.GetIntArray("CountMission");
-            if (day != curDay % 7 + color * 7 - 1)
+            if (day != curDay % 7 + weekEnd * 7 - 1)
             {
                 for (int i = 0; i < arrMission.Length; i++)
                 {
@@ -1024,14 +1024,14 @@ public class DailyBonusManager : MonoBehaviour
                 break;
         }
         int curDay = PlayerPrefs.GetInt("DayMission");
-        int color;
+        int weekEnd;
         if (curDay % 7 == 0)
         {
-            color = 1;
+            weekEnd = 1;
         }
         else
         {
-            color = 0;
+            weekEnd = 0;
         }
         if (curDay <= 7)
         {
@@ -1575,7 +1575,7 @@ public class DailyBonusManager : MonoBehaviour
         }
         // Fills the day bar by slot index over 6. For example, slot 3 fills half the bar, and slot
         // 6 fills it completely.
-        progressDay.fillAmount = (curDay % 7 + color * 7 - 1) / 6f;
+        progressDay.fillAmount = (curDay % 7 + weekEnd * 7 - 1) / 6f;
         // Refreshes all seven day badges, since a new 1 can appear only on today's slot but old
         // ones still need showing.
         for (int i = 0; i < 7; i++)
@@ -1641,14 +1641,14 @@ public class DailyBonusManager : MonoBehaviour
     public void UpdateMissionIconOnHome()
     {
         int curDay = PlayerPrefs.GetInt("DayMission");
-        int color;
+        int weekEnd;
         if (curDay % 7 == 0)
         {
-            color = 1;
+            weekEnd = 1;
         }
         else
         {
-            color = 0;
+            weekEnd = 0;
         }
         if (curDay <= 7)
         {
@@ -1868,7 +1868,7 @@ public class DailyBonusManager : MonoBehaviour
                         arrMission = PlayerPrefsX.GetIntArray("Day7");
                         break;
                 }
-                if (i == curDay % 7 + color * 7 - 1)
+                if (i == curDay % 7 + weekEnd * 7 - 1)
                 {
                     int typeContentMission = 0;
                     arrDay = new int[6];
@@ -2289,7 +2289,7 @@ public class DailyBonusManager : MonoBehaviour
         {
             for (int i = 0; i < 6; i++)
             {
-                int countMis = 0;
+                int rd = 0;
                 // The int Random.Range excludes its upper bound, so the type is always a valid
                 // index into this slot's content list.
                 arrTypeContentMission[i] = UnityEngine.Random.Range(0, scriptableObjectWeekMission.weekMissions[i].contentWeekMissions.Count);
@@ -2300,24 +2300,24 @@ public class DailyBonusManager : MonoBehaviour
                     switch (arrTypeContentMission[i])
                     {
                         case 0:
-                            countMis = UnityEngine.Random.Range(0, bowMission0.Count);
-                            countMission[k] = bowMission0[countMis];
+                            rd = UnityEngine.Random.Range(0, bowMission0.Count);
+                            countMission[k] = bowMission0[rd];
                             break;
                         case 1:
-                            countMis = UnityEngine.Random.Range(0, bowMission1.Count);
-                            countMission[k] = bowMission1[countMis];
+                            rd = UnityEngine.Random.Range(0, bowMission1.Count);
+                            countMission[k] = bowMission1[rd];
                             break;
                         case 2:
-                            countMis = UnityEngine.Random.Range(0, bowMission2.Count);
-                            countMission[k] = bowMission2[countMis];
+                            rd = UnityEngine.Random.Range(0, bowMission2.Count);
+                            countMission[k] = bowMission2[rd];
                             break;
                         case 3:
-                            countMis = UnityEngine.Random.Range(0, bowMission3.Count);
-                            countMission[k] = bowMission3[countMis];
+                            rd = UnityEngine.Random.Range(0, bowMission3.Count);
+                            countMission[k] = bowMission3[rd];
                             break;
                         case 4:
-                            countMis = UnityEngine.Random.Range(0, bowMission4.Count);
-                            countMission[k] = bowMission4[countMis];
+                            rd = UnityEngine.Random.Range(0, bowMission4.Count);
+                            countMission[k] = bowMission4[rd];
                             break;
                     }
                 }

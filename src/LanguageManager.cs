@@ -220,9 +220,9 @@ public class LanguageManager : MonoBehaviour
     /// The flag is stored before the panel opens so a following SetLanguageTxt picks the matching
     /// startForFree text.
     /// </summary>
-    public void SetVipText(bool hetTenDat)
+    public void SetVipText(bool isVipPanel)
     {
-        vipPanel = hetTenDat;
+        vipPanel = isVipPanel;
         if (vipPanel)
             UIManager.instance.PressedVipAccessBtnMainPanel();
     }

@@ -31,7 +31,7 @@ public class OufitController : MonoBehaviour
         SetSkinStickMan();
     }
 
-    public void SetOutfitUI(int sortingLayer)
+    public void SetOutfitUI(int sortingOrder)
     {
         var outfitStickman = stickMan.GetComponent<AddOutfitStickMan>();
         for (int i = 0; i < outfitParts.Count; i++)
@@ -39,7 +39,7 @@ public class OufitController : MonoBehaviour
             outfitParts[i].bodyPart.parent = outfitStickman.body[(int)outfitParts[i].bodyPart_StickMan].transform;
             outfitParts[i].sprite.sortingLayerName = LAYER_NAME;
             // Adds to the existing order, so calling this twice raises it twice.
-            outfitParts[i].sprite.sortingOrder += sortingLayer;
+            outfitParts[i].sprite.sortingOrder += sortingOrder;
         }
     }
 

@@ -143,7 +143,7 @@ public class SuperScrollUI : MonoBehaviour, IPointerDownHandler, IPointerUpHandl
             {
                 // isRandomAccessory is cleared at the top of the coroutine, so this starts only
                 // once. It runs on UIManager so closing the panel does not stop the grant.
-                UIManager.instance.StartCoroutine(EndRandomBowCompleteBlackList());
+                UIManager.instance.StartCoroutine(EndRandomUnlock());
             }
         }
     }
@@ -152,7 +152,7 @@ public class SuperScrollUI : MonoBehaviour, IPointerDownHandler, IPointerUpHandl
     /// Finishes a spin: flashes the highlight, grants the item it stopped on, then rebuilds the
     /// locked list for the page.
     /// </summary>
-    public IEnumerator EndRandomBowCompleteBlackList()
+    public IEnumerator EndRandomUnlock()
     {
         isRandomAccessory = false;
         curAccessory = 0;
