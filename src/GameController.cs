@@ -21,17 +21,17 @@ public static class GamePlayProcess
     /// </summary>
     public static float CaculateAngle(float angle)
     {
-        float rdAngle = 0;
+        float mirrored = 0;
         if (angle > 0)
         {
-            rdAngle = Mathf.PI - angle;
+            mirrored = Mathf.PI - angle;
         }
         else
         {
-            rdAngle = -(Mathf.PI + angle);
+            mirrored = -(Mathf.PI + angle);
         }
 
-        return rdAngle;
+        return mirrored;
     }
 
     /// <summary>
