@@ -1793,18 +1793,18 @@ public class UIManager : MonoBehaviour
     public int[] CaculateProgressDamageAndHPOutfitStore(int target)
     {
         int[] progress = new int[10];
-        int progresTarget = target / 10 + 1;
+        int perBar = target / 10 + 1;
 
-        int totalSeri = target / progresTarget;
+        int fullBars = target / perBar;
         for (int i = 0; i < 10; i++)
         {
-            if (i < totalSeri)
+            if (i < fullBars)
             {
-                progress[i] = progresTarget;
+                progress[i] = perBar;
             }
             else
             {
-                progress[i] = target - progresTarget * i;
+                progress[i] = target - perBar * i;
                 break;
             }
         }
