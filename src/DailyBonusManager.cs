@@ -368,8 +368,11 @@ public class DailyBonusManager : MonoBehaviour
             UIManager.instance.idBowBonusWatAdsBonusPanel = PlayerPrefsX.GetIntArray("IDBowBonusWatAdsBonusPanel");
         }
         // Keeps the in-memory ad count in step with PlayerPrefs, which was zeroed above on a new
-        // day.
+        // day, and the watch-ads icons with it: UIManager.Start chose them before this count was read.
         GameController.instance.countWatchAdsBonus = PlayerPrefs.GetInt("CountWatchAdsBonus");
+        UIManager.instance.watchAdsBonusIcon.SetActive(GameController.instance.countWatchAdsBonus < 5);
+        UIManager.instance.watchAdsBonusIconLosePanel.SetActive(GameController.instance.countWatchAdsBonus < 5);
+        UIManager.instance.watchAdsBonusIconWinPanel.SetActive(GameController.instance.countWatchAdsBonus < 5);
     }
 
     /// <summary>

@@ -164,4 +164,12 @@ public class RewardTests : GameTest
         Assert.True(UIManager.instance.unClaimTabWatchAdsBonusPanel[0].activeSelf);
         AssertNoErrors();
     }
+
+    [Fact]
+    public void AfterTheFifthWatchAdsTierARelaunchTheSameDayKeepsTheIconHidden()
+    {
+        LaunchWith(() => PlayerPrefs.SetInt("CountWatchAdsBonus", 5));
+        Assert.False(UIManager.instance.watchAdsBonusIcon.activeSelf);
+        AssertNoErrors();
+    }
 }
